@@ -1,0 +1,9 @@
+using VELNOTIX;
+
+/// <summary>
+/// Project-side subclass of the VelnoTix camera wiggle effect.
+/// </summary>
+public class MainCameraWiggle : CameraWiggle
+{
+
+}

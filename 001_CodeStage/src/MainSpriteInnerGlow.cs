@@ -1,0 +1,9 @@
+using VELNOTIX;
+
+/// <summary>
+/// Project-side subclass of the VelnoTix sprite inner glow effect.
+/// </summary>
+public class MainSpriteInnerGlow : SpriteInnerGlow
+{
+
+}

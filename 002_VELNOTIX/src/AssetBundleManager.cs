@@ -1,0 +1,312 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.IO;
+using System.Collections;
+using System;
+
+namespace VELNOTIX
+{
+    /// <summary>
+    /// Caches loaded bundles by their relative path and counts how many users hold each one; a
+    /// bundle is unloaded only when its count drops to zero and keepInMemory is off, or when
+    /// forceUnload is set.
+    /// </summary>
+    public class AssetBundleManager : MonoBehaviour
+    {
+        protected Dictionary<string, BundleObject> bundleCache = new Dictionary<string, BundleObject>();
+
+        protected AssetBundleManifest manifest = null;
+
+        public void Init()
+        {
+            m_localBundlePath = ResourceManager.GetLocalPath() + "AssetBundles/";
+            m_streamingBundlePath = Application.streamingAssetsPath + "/Assets/AssetBundles/";
+
+            // The manifest has to be loaded after both base paths are set, because
+            // GetAssetBundlePath reads them. If the manifest is missing, bundles still load but
+            // their dependencies are not followed.
+            LoadAssetBundleManifest();
+        }
+
+        private void LoadAssetBundleManifest()
+        {
+            var assetBundle = AssetBundle.LoadFromFile(GetAssetBundlePath("AssetBundles"));
+            if (assetBundle != null)
+            {
+                manifest = assetBundle.LoadAsset("AssetBundleManifest") as AssetBundleManifest;
+            }
+        }
+
+        protected string m_localBundlePath;
+        protected string m_streamingBundlePath;
+
+        public string GetAssetBundlePath(string assetBundlePath)
+        {
+            var localPath = m_localBundlePath + assetBundlePath;
+            // When extraction is not needed, a bundle missing from local storage falls back to the
+            // built-in streaming copy. Otherwise the local path is always returned, even if that
+            // file does not exist.
+            if (ResourceManager.UnneededExtractRes && !File.Exists(localPath))
+            {
+                return m_streamingBundlePath + assetBundlePath;
+            }
+            return localPath;
+        }
+
+        public BundleObject LoadAssetBundle(string assetbundlePath, bool keepInMemory = false)
+        {
+            BundleObject bundleObject = null;
+
+            if (!bundleCache.ContainsKey(assetbundlePath))
+            {
+                var path = GetAssetBundlePath(assetbundlePath);
+                if (!File.Exists(path))
+                {
+                    return null;
+                }
+
+                bundleObject = new BundleObject();
+
+                var assetbundle = AssetBundle.LoadFromFile(path);
+
+                bundleObject.assetbundle = assetbundle;
+
+                bundleObject.refCount = 0;
+
+                bundleObject.assetbundlePath = assetbundlePath;
+
+                bundleObject.keepInMemory = keepInMemory;
+
+                // The bundle is cached before its dependencies are loaded, so a cycle through this
+                // path finds the cache entry instead of recursing forever.
+                bundleCache[assetbundlePath] = bundleObject;
+
+                if (manifest != null)
+                {
+
+                    var dependencies = manifest.GetAllDependencies(assetbundlePath);
+                    foreach (var dependence in dependencies)
+                    {
+                        if (dependence != assetbundlePath)
+
+                        {
+                            // A dependency can be null if its file is missing, and that null is
+                            // still added to the list.
+                            var dependenceObj = LoadAssetBundle(dependence, keepInMemory);
+
+                            bundleObject.dependBundleObjects.Add(dependenceObj);
+
+                        }
+                    }
+                }
+
+            }
+            else
+            {
+                bundleObject = bundleCache[assetbundlePath];
+            }
+            // Every call adds one reference, whether it hit the cache or loaded from file, so each
+            // call must be paired with one UnloadAssetBundle.
+            bundleObject.refCount++;
+
+   
+
+            return bundleObject;
+        }
+
+
+        protected HashSet<string> asyncLoadQueue = new HashSet<string>();
+
+        public void LoadAssetBundleAsync(string assetbundlePath, Action<BundleObject> onloadCompleted)
+        {
+            // When a load of this path is already running, the caller only joins it. It adds a
+            // reference and is called back when that load completes.
+            if (asyncLoadQueue.Contains(assetbundlePath))
+            {
+                bundleCache[assetbundlePath].refCount++;
+                bundleCache[assetbundlePath].onComplete += onloadCompleted;
+                return;
+            }
+
+            if (bundleCache.ContainsKey(assetbundlePath))
+            {
+                var bundleObject = bundleCache[assetbundlePath];
+                if (bundleObject.assetbundle != null)
+                {
+                    bundleObject.refCount++;
+                    // On a cache hit the dependencies get a reference too, which mirrors the
+                    // cascading decrement in UnloadAssetBundle.
+                    foreach (var dependence in bundleObject.dependBundleObjects)
+                    {
+                        dependence.refCount++;
+                    }
+                    onloadCompleted(bundleObject);
+                }
+                else
+                {
+                    StartCoroutine(_LoadAssetBundleAsync(assetbundlePath, onloadCompleted));
+                }
+            }
+            else
+            {
+                StartCoroutine(_LoadAssetBundleAsync(assetbundlePath, onloadCompleted));
+            }
+
+        }
+
+
+        protected IEnumerator _LoadAssetBundleAsync(string assetbundlePath, Action<BundleObject> onloadCompleted)
+        {
+            // Marks the path as in flight until all dependencies report back, so repeat requests
+            // attach to onComplete instead of starting a second load.
+            asyncLoadQueue.Add(assetbundlePath);
+
+            BundleObject bundleObject = null;
+
+            if (!bundleCache.ContainsKey(assetbundlePath))
+            {
+                bundleObject = new BundleObject();
+                bundleObject.refCount = 1;
+                bundleObject.assetbundlePath = assetbundlePath;
+                bundleObject.onComplete = onloadCompleted;
+                bundleCache[assetbundlePath] = bundleObject;
+            }
+            else
+            {
+                bundleObject = bundleCache[assetbundlePath];
+            }
+
+            var path = GetAssetBundlePath(assetbundlePath);
+            if (!File.Exists(path))
+            {
+
+                asyncLoadQueue.Remove(assetbundlePath);
+                bundleCache.Remove(assetbundlePath);
+                // The callback registered for a missing file receives null. Anyone who attached to
+                // the queue for this path is notified the same way.
+                bundleObject.onComplete(null);
+                yield break;
+            }
+
+            AssetBundleCreateRequest ret = AssetBundle.LoadFromFileAsync(path);
+
+            yield return ret;
+
+            // On these early exits the path stays in asyncLoadQueue and the cache, and onComplete
+            // never runs.
+            if (ret.assetBundle == null)
+            {
+                Debug.LogError(" Load AssetBundle error:" + assetbundlePath);
+                yield break;
+            }
+
+            if (!ret.isDone)
+            {
+                yield break;
+            }
+
+            AssetBundle assetbundle = ret.assetBundle;
+
+            int needLoad = 0;
+
+            bundleObject.assetbundle = assetbundle;
+
+            // Unlike the blocking load, this reads manifest without a null check.
+            var dependencies = manifest.GetAllDependencies(assetbundlePath);
+            // Example: with 3 dependencies, one of which is this path, needLoad becomes 2 after
+            // the skip. Each dependency callback then lowers it by one.
+            needLoad = dependencies.Length;
+            foreach (var dependence in dependencies)
+            {
+                if (dependence == assetbundlePath)
+                {
+                    needLoad--;
+                    continue;
+                }
+                LoadAssetBundleAsync(dependence, (obj) =>
+                {
+                    bundleObject.dependBundleObjects.Add(obj);
+                    needLoad--;
+                });
+            }
+
+            // Waits frame by frame until every dependency has finished, because the dependency
+            // callbacks may run later from their own coroutines.
+            while (needLoad > 0)
+            {
+                yield return new WaitForEndOfFrame();
+            }
+
+            asyncLoadQueue.Remove(assetbundlePath);
+
+            if (bundleObject.onComplete != null)
+            {
+                // The delegate is cleared before it is invoked, so any callbacks added during the
+                // invocation are not run twice.
+                Action<BundleObject> completeDelegate = bundleObject.onComplete;
+                bundleObject.onComplete = null;
+                completeDelegate(bundleObject);
+            }
+        }
+
+
+        public void UnloadAssetBundle(string assetbundlePath, bool forceUnload = false)
+        {
+
+            if (bundleCache.ContainsKey(assetbundlePath))
+            {
+
+                bundleCache[assetbundlePath].refCount--;
+
+                var dependentBundleObjects = bundleCache[assetbundlePath].dependBundleObjects;
+
+                // Releases one reference on each dependency, skipping any that are already at zero
+                // or less.
+                foreach (var bundleObj in dependentBundleObjects)
+                {
+                    if (bundleObj.assetbundlePath != assetbundlePath)
+                    {
+                        if (bundleObj.refCount > 0)
+                        {
+                            UnloadAssetBundle(bundleObj.assetbundlePath, forceUnload);
+                        }
+                    }
+
+                }
+
+                BundleObject targetBundle;
+                // Looked up again because the recursive unloads above may have changed the cache.
+                if (bundleCache.TryGetValue(assetbundlePath, out targetBundle))
+                {
+                    if (forceUnload || !targetBundle.keepInMemory)
+                    {
+                        if (targetBundle.refCount <= 0)
+                        {
+                            if (targetBundle.assetbundle)
+                            {
+                                // Unload(true) also destroys objects already loaded from this
+                                // bundle.
+                                targetBundle.assetbundle.Unload(true);
+                                targetBundle.assetbundle = null;
+                            }
+                            bundleCache.Remove(assetbundlePath);
+                        }
+                    }
+                }
+
+            }
+        }
+
+        public void UnloadAllAssetBundle(bool forceUnload = false)
+        {
+            // The keys are copied first, because UnloadAssetBundle removes entries from
+            // bundleCache while the loop runs.
+            string[] keys = new string[bundleCache.Keys.Count];
+            bundleCache.Keys.CopyTo(keys, 0);
+            foreach (var k in keys)
+            {
+                UnloadAssetBundle(k, forceUnload);
+            }
+        }
+    }
+}

@@ -1,0 +1,133 @@
+using UnityEngine;
+using System.IO;
+using System.Collections.Generic;
+using System.Text;
+using System;
+using ICSharpCode.SharpZipLib.GZip;
+
+namespace VELNOTIX
+{
+    public class ResInfo
+    {
+        public string Name;        //相对路径
+        public string URL;      //短文件名
+        public string MD5;      //MD5码
+
+        //打包后  文件大小
+        public int Size;
+        public bool IsNetFile;
+
+        public ResInfo(bool isNetFile = false)
+        {
+            IsNetFile = isNetFile;
+        }
+
+        public bool LoadFromStr(string data)
+        {
+            // One line holds tab-separated fields in the order name, URL, MD5, size. Extra fields
+            // are ignored.
+            string[] keyValue = data.Split(new char[] { '\t' });
+            if (keyValue.Length < 4)
+            {
+                return false;
+            }
+
+            Name = keyValue[0];
+            URL = keyValue[1];
+            MD5 = keyValue[2];
+            // int.Parse throws on text that is not a number. LoadFromFile catches this, but a
+            // direct LoadFromBytes call does not.
+            Size = int.Parse(keyValue[3]);
+
+            return true;
+        }
+    }
+
+    public class SEManifest
+    {
+        public Dictionary<string, ResInfo> resMap = new Dictionary<string, ResInfo>();
+
+        public Dictionary<string, ResInfo> GetMap()
+        {
+            return resMap;
+        }
+
+        public bool LoadFromBytes(byte[] data, bool isNetFile = false)
+        {
+            if (data == null)
+            {
+                return false;
+            }
+            bool flag = true;
+            // The data may be GZip compressed, and it is checked by its header before decoding.
+            if (ZipUtils.IsGZipHeadFormat(data))
+            {
+                data = ZipUtils.UnGZip(data);
+            }
+            string AllString = System.Text.Encoding.UTF8.GetString(data);
+            // Removing "\n" and splitting on '\r' accepts both CRLF and CR-only line endings. A
+            // file with LF-only endings collapses into a single record.
+            AllString = AllString.Replace("\n", string.Empty);
+            string[] keyValueLine = AllString.Split('\r');
+            for (int i = 0; i < keyValueLine.Length; i++)
+            {
+                if (keyValueLine[i] != string.Empty)
+                {
+                    ResInfo resinfo = new ResInfo(isNetFile);
+                    // A malformed line makes the whole result false but is still stored, with its
+                    // URL possibly null. A null URL makes the indexer throw.
+                    flag &= resinfo.LoadFromStr(keyValueLine[i]);
+
+                    // Entries are keyed by URL, not by Name, and a duplicate URL overwrites the
+                    // earlier entry.
+                    resMap[resinfo.URL] = resinfo;
+                }
+            }
+            return flag;
+        }
+
+        public bool LoadFromFile(string path, bool isNetFile = false)
+        {
+            try
+            {
+                byte[] data = File.ReadAllBytes(path);
+                if (!LoadFromBytes(data, isNetFile))
+                {
+                    // On any failure the map is cleared, so callers never see a partially loaded
+                    // list. Entries loaded earlier are lost as well.
+                    resMap.Clear();
+                    return false;
+                }
+                return true;
+            }
+            catch
+            {
+                resMap.Clear();
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Removes the entry as it is read, so each entry is handed out only once. Whatever remains
+        /// afterwards is the set of entries never requested.
+        /// </summary>
+        public ResInfo GetResInfoAndRemove(string fullName)
+        {
+            if (!resMap.ContainsKey(fullName))
+            {
+                return null;
+            }
+
+            ResInfo ri = resMap[fullName];
+            resMap.Remove(fullName);
+            return ri;
+        }
+
+        public ResInfo GetResInfo(string fullName)
+        {
+            ResInfo resinfo;
+            resMap.TryGetValue(fullName, out resinfo);
+            return resinfo;
+        }
+    }
+}
