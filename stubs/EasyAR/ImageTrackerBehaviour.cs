@@ -1,0 +1,69 @@
+// Stand-in for the EasyAR SDK's image tracker and image target behaviours (namespace EasyAR). The
+// tracker never gets a camera frame here, so no target is ever loaded, found or lost.
+using System;
+using UnityEngine;
+
+namespace EasyAR
+{
+    public class ImageTrackerBaseBehaviour : MonoBehaviour
+    {
+        private CameraDeviceBaseBehaviour device;
+
+        /// <summary>
+        /// Tracks the frames of the device. False when there is no device.
+        /// </summary>
+        public bool Bind(CameraDeviceBaseBehaviour cameraDevice)
+        {
+            device = cameraDevice;
+            return device != null;
+        }
+    }
+
+    public class ImageTrackerBehaviour : ImageTrackerBaseBehaviour
+    {
+    }
+
+    public class TargetAbstractBehaviour : MonoBehaviour
+    {
+    }
+
+    /// <summary>
+    /// The target a behaviour describes: its id and name.
+    /// </summary>
+    public class ImageTarget
+    {
+        public int Id { get; private set; }
+        public string Name { get; private set; }
+
+        public ImageTarget(int id, string name)
+        {
+            Id = id;
+            Name = name;
+        }
+    }
+
+    public class ImageTargetBaseBehaviour : TargetAbstractBehaviour
+    {
+        private static int nextTargetId = 1;
+
+        /// <summary>
+        /// The image file of the target.
+        /// </summary>
+        public string Path;
+
+        public ImageTarget Target { get; private set; }
+
+        public event Action<TargetAbstractBehaviour> TargetFound;
+        public event Action<TargetAbstractBehaviour> TargetLost;
+        public event Action<ImageTargetBaseBehaviour, ImageTrackerBaseBehaviour, bool> TargetLoad;
+        public event Action<ImageTargetBaseBehaviour, ImageTrackerBaseBehaviour, bool> TargetUnload;
+
+        /// <summary>
+        /// Gives the behaviour its target, named after its object, with an id of its own.
+        /// </summary>
+        protected virtual void Awake()
+        {
+            Target = new ImageTarget(nextTargetId++, gameObject.name);
+        }
+    }
+}
