@@ -138,7 +138,7 @@ public class Main : MonoBehaviour
     {
         Destroy(go);
         VelnoTixSingleton<VELNOTIX.ResourceManager>.Ins.Init();
-		byte[] buffer = VELNOTIX.NetFilesManager.LoadNetFileData("Language/LanguageConfig.bytes", VELNOTIX.NetFilesLoadType.Encryption);
+		byte[] buffer = VELNOTIX.NetFilesManager.LoadNetFileData("Language/LanguageConfig.bytes", VELNOTIX.NetFilesLoadType.Decrypt);
 		if (!VelnoTixSingleton<VELNOTIX.LanguageManager> .Ins.LoadLanguage_Net(buffer)) {
 			Debug.LogError ("语言配置文件读取失败");
 			return;
@@ -168,7 +168,7 @@ public class Main : MonoBehaviour
         s_assemblyMap.Clear();
         Debug.Log("读取网络模块配置文件");
         VELNOTIX.ModulePluginSerializable modulesPlugin = new VELNOTIX.ModulePluginSerializable();
-        byte[] data = VELNOTIX.NetFilesManager.LoadNetFileData("Configs/ModulePluginSerializable.json", VELNOTIX.NetFilesLoadType.Normal);
+        byte[] data = VELNOTIX.NetFilesManager.LoadNetFileData("Configs/ModulePluginSerializable.json", VELNOTIX.NetFilesLoadType.Raw);
         modulesPlugin.Deserialize(data);
 		Dictionary<VELNOTIX.ModulePluginInfo, Assembly> pluginInfoToAssemblyDic = new Dictionary<VELNOTIX.ModulePluginInfo, Assembly>();
         foreach (var pluginInfo in modulesPlugin.m_lstPluginInfo)
