@@ -25,6 +25,9 @@ public class UILogo : MonoBehaviour
     void Awake()
     {
         sIns = this;
+        // Registered for the component's whole life: completion deactivates the object (even
+        // here in Awake, before any OnEnable), and IsComplete must still answer then.
+        SEFuncGetter<bool>.AddGetter("IsGameUILogoComplete", IsComplete);
 
         if (javaClass == null)
         {
@@ -66,6 +69,7 @@ public class UILogo : MonoBehaviour
         {
             sIns = null;
         }
+        SEFuncGetter<bool>.RemoveGetter("IsGameUILogoComplete", IsComplete);
     }
 
 
@@ -266,14 +270,8 @@ public class UILogo : MonoBehaviour
 
     void OnEnable()
     {
-        SEFuncGetter<bool>.AddGetter("IsGameUILogoComplete", IsComplete);
         SEMessenger<int>.AddListener("isPermissionComplete", PermissionComplete);
         //android android的google play 下载OBB
         SEMessenger.AddListener("isDownloadOver", DownlocaObbOver);
-    }
-
-    void OnDisable()
-    {
-        SEFuncGetter<bool>.RemoveGetter("IsGameUILogoComplete", IsComplete);
     }
 }
