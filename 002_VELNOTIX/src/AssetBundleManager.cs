@@ -104,6 +104,12 @@ namespace VELNOTIX
             else
             {
                 bundleObject = bundleCache[assetbundlePath];
+                // As in LoadAssetBundleAsync, a cache hit gives the dependencies a reference too,
+                // since UnloadAssetBundle releases one on each of them.
+                foreach (var dependence in bundleObject.dependBundleObjects)
+                {
+                    dependence.refCount++;
+                }
             }
             // Every call adds one reference, whether it hit the cache or loaded from file, so each
             // call must be paired with one UnloadAssetBundle.

@@ -1,0 +1,130 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Text;
+using UnityEngine;
+using VELNOTIX;
+using Xunit;
+
+/// <summary>ResourceManager and its AssetBundleManager, made as Main makes them, over Resources
+/// files and the stand-in's zip bundles.</summary>
+public class ResourceManagerTests : SceneTest
+{
+    // A real 3x2 RGB PNG.
+    static readonly byte[] Png = Convert.FromBase64String(
+        "iVBORw0KGgoAAAANSUhEUgAAAAMAAAACCAIAAAASFvFNAAAAEElEQVR4nGP4z8AAQQxwFgBB0gX7h/C5SAAAAABJRU5ErkJggg==");
+
+    public ResourceManagerTests()
+    {
+        Application.dataPath = Path.Combine(Root, "Game"); // GetLocalPath stays Root/Asset/Android/
+        string res = Path.Combine(Application.dataPath, "Resources");
+        Directory.CreateDirectory(res + "/Texts");
+        Directory.CreateDirectory(res + "/Prefabs");
+        File.WriteAllText(res + "/Texts/Note.txt", "note");
+        File.WriteAllText(res + "/Texts/Kept.txt", "kept");
+        File.WriteAllText(res + "/Prefabs/Box.prefab", "{\"name\":\"Box\",\"active\":true,\"components\":[],\"children\":[]}");
+
+        string bundles = ResourceManager.GetLocalPath() + "AssetBundles/";
+        Bundle(bundles + "AssetBundles", ("AssetBundleManifest.manifest",
+            Encoding.UTF8.GetBytes("{\"ui/main.ab\":[\"common/atlas.ab\"],\"common/atlas.ab\":[]}")));
+        Bundle(bundles + "ui/main.ab", ("Panel.txt", Encoding.UTF8.GetBytes("panel")), ("Icon.png", Png));
+        Bundle(bundles + "common/atlas.ab", ("Atlas.png", Png));
+
+        VelnoTixSingleton<ResourceManager>.GenerateObject("ResourceManager");
+        VelnoTixSingleton<ResourceManager>.Ins.Init();
+    }
+
+    static void Bundle(string path, params (string name, byte[] data)[] assets)
+    {
+        Directory.CreateDirectory(Path.GetDirectoryName(path));
+        using (var zip = ZipFile.Open(path, ZipArchiveMode.Create))
+            foreach (var a in assets)
+                using (var s = zip.CreateEntry(a.name).Open()) s.Write(a.data);
+    }
+
+    static T Load<T>(string name) where T : UnityEngine.Object { return ResourceManager.LoadAssetObject<T>(name); }
+    static T Load<T>(string bundle, string name) where T : UnityEngine.Object { return ResourceManager.LoadAssetObject<T>(bundle, name); }
+
+    [Fact]
+    public void ResourcesAssetsLoadSyncAndAsync()
+    {
+        var note = Load<TextAsset>("Texts/Note");
+        Assert.Equal("note", note.text);
+
+        GameObject box = null;
+        ResourceManager.LoadAssetObjectAsync<GameObject>("Prefabs/Box", null, g => box = g);
+        Assert.True(RunUntil(() => box != null));
+        Assert.Equal("Box", box.name);
+        TextAsset cached = null;
+        float progress = 0;
+        ResourceManager.LoadAssetObjectAsync<TextAsset>("TEXTS/note", p => progress = p, t => cached = t);
+        Assert.Same(note, cached);
+        Assert.Equal(1f, progress);
+    }
+
+    [Fact]
+    public void ResourcesAssetIsUnloadedAtItsLastReferenceUnlessKeptOrAPrefab()
+    {
+        var note = Load<TextAsset>("Texts/Note");
+        Load<TextAsset>("texts/note");
+        ResourceManager.UnloadAssetObject("Texts/Note");
+        Assert.Same(note, Load<TextAsset>("Texts/Note"));
+        ResourceManager.UnloadAssetObject("Texts/Note");
+        ResourceManager.UnloadAssetObject("Texts/Note");
+        Assert.NotSame(note, Load<TextAsset>("Texts/Note")); // read again
+
+        var box = Load<GameObject>("Prefabs/Box");
+        ResourceManager.UnloadAssetObject("Prefabs/Box");
+        Assert.Same(box, Load<GameObject>("Prefabs/Box")); // prefabs are left to UnloadUnusedAssets
+
+        note = Load<TextAsset>("Texts/Note");
+        Load<TextAsset>("Texts/Note");
+        var kept = ResourceManager.LoadAssetObject<TextAsset>("Texts/Kept", true);
+        ResourceManager.UnloadAllAssetObject();
+        Assert.NotSame(note, Load<TextAsset>("Texts/Note"));
+        Assert.Same(kept, Load<TextAsset>("Texts/Kept"));
+    }
+
+    [Fact]
+    public void BundleAssetsLoadSyncAndAsyncWithTheirDependency()
+    {
+        Texture2D icon = null;
+        ResourceManager.LoadAssetObjectAsync<Texture2D>("UI/Main", "Icon", null, t => icon = t);
+        Assert.True(RunUntil(() => icon != null));
+        Assert.Equal((3, 2), (icon.width, icon.height));
+        Assert.Equal("panel", Load<TextAsset>("ui/main", "PANEL").text);
+        Assert.Equal(new[] { "panel.txt", "icon.png" }, ResourceManager.GetAllAssetsNameInAB("UI/Main"));
+
+        var main = ResourceManager.LoadAssetBundle("ui/main");
+        var atlas = Assert.Single(main.dependBundleObjects);
+        Assert.Equal("common/atlas.ab", atlas.assetbundlePath);
+        Assert.True(atlas.assetbundle.LoadAsset<Texture2D>("atlas"));
+    }
+
+    [Fact]
+    public void BundleGoesWithItsLastAssetAndItsDependencyStaysWhileUsed()
+    {
+        var panel = Load<TextAsset>("ui/main", "panel");
+        Load<TextAsset>("ui/main", "panel");
+        var icon = Load<Texture2D>("ui/main", "icon");
+        var atlas = Load<Texture2D>("common/atlas", "atlas");
+
+        ResourceManager.UnloadAssetObject("ui/main", "panel");
+        ResourceManager.UnloadAssetObject("ui/main", "icon");
+        Assert.True(panel && icon);
+        ResourceManager.UnloadAssetObject("ui/main", "panel");
+        Assert.False(panel || icon);
+        Assert.True(atlas);
+        ResourceManager.UnloadAssetObject("common/atlas", "atlas");
+        Assert.False(atlas);
+    }
+
+    [Fact]
+    public void MissingBundleGivesNull()
+    {
+        Assert.Null(Load<TextAsset>("ui/none", "panel"));
+        bool called = false;
+        ResourceManager.LoadAssetObjectAsync<TextAsset>("ui/none", "panel", null, t => called = t == null);
+        Assert.True(RunUntil(() => called));
+    }
+}
