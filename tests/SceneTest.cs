@@ -88,7 +88,7 @@ public abstract class SceneTest : IDisposable
         {
             if (t > gameSeconds || DateTime.UtcNow > deadline) return false;
             EngineLoop.RunFrame(Step);
-            Thread.Sleep(1);
+            Thread.Sleep(5);
         }
         return true;
     }
