@@ -12,9 +12,7 @@ namespace VELNOTIX
 
         public static void AddListener(string name, Action<T> listener)
         {
-            Action<T> current;
-            s_listeners.TryGetValue(name, out current);
-            s_listeners[name] = current + listener;
+            SEListenerTable.Add(s_listeners, name, listener);
         }
 
         /// <summary>
@@ -22,19 +20,7 @@ namespace VELNOTIX
         /// </summary>
         public static void RemoveListener(string name, Action<T> listener)
         {
-            Action<T> current;
-            if (s_listeners.TryGetValue(name, out current))
-            {
-                current -= listener;
-                if (current == null)
-                {
-                    s_listeners.Remove(name);
-                }
-                else
-                {
-                    s_listeners[name] = current;
-                }
-            }
+            SEListenerTable.Remove(s_listeners, name, listener);
         }
 
         /// <summary>
