@@ -11,10 +11,6 @@ using Xunit;
 /// <summary>NetFilesManager over files under the local NetFiles folder, SEManifest, the serializables.</summary>
 public class NetFilesTests : SceneTest
 {
-    // A real 3x2 RGB PNG.
-    static readonly byte[] Png = Convert.FromBase64String(
-        "iVBORw0KGgoAAAANSUhEUgAAAAMAAAACCAIAAAASFvFNAAAAEElEQVR4nGP4z8AAQQxwFgBB0gX7h/C5SAAAAABJRU5ErkJggg==");
-
     static string Dir { get { return ResourceManager.GetLocalPath() + "NetFiles/"; } }
     static byte[] B(string s) { return Encoding.UTF8.GetBytes(s); }
     static byte[] Enc(byte[] data) { CryptoUtils.EncryptData(ref data); return data; }

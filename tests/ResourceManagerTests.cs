@@ -10,10 +10,6 @@ using Xunit;
 /// files and the stand-in's zip bundles.</summary>
 public class ResourceManagerTests : SceneTest
 {
-    // A real 3x2 RGB PNG.
-    static readonly byte[] Png = Convert.FromBase64String(
-        "iVBORw0KGgoAAAANSUhEUgAAAAMAAAACCAIAAAASFvFNAAAAEElEQVR4nGP4z8AAQQxwFgBB0gX7h/C5SAAAAABJRU5ErkJggg==");
-
     public ResourceManagerTests()
     {
         Application.dataPath = Path.Combine(Root, "Game"); // GetLocalPath stays Root/Asset/Android/

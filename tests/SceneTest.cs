@@ -17,6 +17,9 @@ using VELNOTIX;
 public abstract class SceneTest : IDisposable
 {
     public const float Step = 0.02f;
+    /// <summary>A real 3x2 RGB PNG.</summary>
+    protected static readonly byte[] Png = Convert.FromBase64String(
+        "iVBORw0KGgoAAAANSUhEUgAAAAMAAAACCAIAAAASFvFNAAAAEElEQVR4nGP4z8AAQQxwFgBB0gX7h/C5SAAAAABJRU5ErkJggg==");
     protected readonly string Root;
     protected readonly List<string> Logs = new List<string>();
 
@@ -73,6 +76,13 @@ public abstract class SceneTest : IDisposable
         int port = ((IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
         return port;
+    }
+
+    /// <summary>The scene's start, as the Player makes it.</summary>
+    protected static void StartMain()
+    {
+        new GameObject("Main Camera").AddComponent<Camera>();
+        new GameObject("Main").AddComponent<Main>();
     }
 
     protected static void Frames(int count, float step = Step)

@@ -16,8 +16,7 @@ public class StartTests : SceneTest
     {
         int port = FreePort();
         WriteConfig(port);
-        new GameObject("Main Camera").AddComponent<Camera>();
-        new GameObject("Main").AddComponent<Main>();
+        StartMain();
         Assert.True(RunUntil(() => UILoadRes.Ins != null));
 
         var ui = UILoadRes.Ins;

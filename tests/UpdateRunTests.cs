@@ -46,12 +46,6 @@ public class UpdateRunTests : SceneTest
         m_server.Start();
     }
 
-    static void StartMain()
-    {
-        new GameObject("Main Camera").AddComponent<Camera>();
-        new GameObject("Main").AddComponent<Main>();
-    }
-
     /// <summary>The update screen's object at path, when it is shown.</summary>
     static GameObject UI(string path)
     {
