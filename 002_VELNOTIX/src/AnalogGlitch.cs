@@ -6,7 +6,7 @@ namespace VELNOTIX
     /// Camera effect of a failing analog signal: jittering scan lines, the picture jumping up,
     /// a sideways shake and drifting colour channels. Each amount runs from 0 (off) to 1.
     /// </summary>
-    public class AnalogGlitch : MonoBehaviour
+    public class AnalogGlitch : ImageEffect
     {
         [Range(0, 1)]
         public float scanLineJitter = 0.0f;
@@ -17,21 +17,17 @@ namespace VELNOTIX
         [Range(0, 1)]
         public float colorDrift = 0.0f;
 
-        protected Material material;
-
-        void Awake()
+        protected override string shaderName
         {
-            material = new Material(Shader.Find("Hidden/AnalogGlitch"));
+            get { return "Hidden/AnalogGlitch"; }
         }
 
-        void OnRenderImage(RenderTexture source, RenderTexture destination)
+        protected override void SetParameters()
         {
-            // Pushed every frame so Inspector changes apply at once.
             material.SetFloat("_ScanLineJitter", scanLineJitter);
             material.SetFloat("_VerticalJump", verticalJump);
             material.SetFloat("_HorizontalShake", horizontalShake);
             material.SetFloat("_ColorDrift", colorDrift);
-            Graphics.Blit(source, destination, material);
         }
     }
 }

@@ -6,7 +6,7 @@ namespace VELNOTIX
     /// Camera bloom: the parts brighter than threshold are blurred by blurSize and added back
     /// onto the image, scaled by intensity.
     /// </summary>
-    public class BloomOptimized : MonoBehaviour
+    public class BloomOptimized : ImageEffect
     {
         [Range(0.0f, 1.5f)]
         public float threshold = 0.25f;
@@ -15,20 +15,16 @@ namespace VELNOTIX
         [Range(0.25f, 5.5f)]
         public float blurSize = 1.0f;
 
-        protected Material material;
-
-        void Awake()
+        protected override string shaderName
         {
-            material = new Material(Shader.Find("Hidden/BloomOptimized"));
+            get { return "Hidden/BloomOptimized"; }
         }
 
-        void OnRenderImage(RenderTexture source, RenderTexture destination)
+        protected override void SetParameters()
         {
-            // Pushed every frame so Inspector changes apply at once.
             material.SetFloat("_Threshold", threshold);
             material.SetFloat("_Intensity", intensity);
             material.SetFloat("_BlurSize", blurSize);
-            Graphics.Blit(source, destination, material);
         }
     }
 }

@@ -6,23 +6,19 @@ namespace VELNOTIX
     /// Camera effect that inverts the colours: intensity 0 leaves the image as it is, 1 shows
     /// the full negative.
     /// </summary>
-    public class InvertEffect : MonoBehaviour
+    public class InvertEffect : ImageEffect
     {
         [Range(0, 1)]
         public float intensity = 1.0f;
 
-        protected Material material;
-
-        void Awake()
+        protected override string shaderName
         {
-            material = new Material(Shader.Find("Hidden/InvertEffect"));
+            get { return "Hidden/InvertEffect"; }
         }
 
-        void OnRenderImage(RenderTexture source, RenderTexture destination)
+        protected override void SetParameters()
         {
-            // Pushed every frame so Inspector changes apply at once.
             material.SetFloat("_Intensity", intensity);
-            Graphics.Blit(source, destination, material);
         }
     }
 }

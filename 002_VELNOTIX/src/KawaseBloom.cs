@@ -7,7 +7,7 @@ namespace VELNOTIX
     /// sampling the four diagonal neighbours at blurOffset texels and added back, scaled by
     /// intensity.
     /// </summary>
-    public class KawaseBloom : MonoBehaviour
+    public class KawaseBloom : ImageEffect
     {
         [Range(0.0f, 1.5f)]
         public float threshold = 0.5f;
@@ -16,20 +16,16 @@ namespace VELNOTIX
         [Range(0.0f, 5.0f)]
         public float blurOffset = 1.0f;
 
-        protected Material material;
-
-        void Awake()
+        protected override string shaderName
         {
-            material = new Material(Shader.Find("Hidden/KawaseBloom"));
+            get { return "Hidden/KawaseBloom"; }
         }
 
-        void OnRenderImage(RenderTexture source, RenderTexture destination)
+        protected override void SetParameters()
         {
-            // Pushed every frame so Inspector changes apply at once.
             material.SetFloat("_Threshold", threshold);
             material.SetFloat("_Intensity", intensity);
             material.SetFloat("_Offset", blurOffset);
-            Graphics.Blit(source, destination, material);
         }
     }
 }

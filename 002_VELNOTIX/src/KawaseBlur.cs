@@ -6,23 +6,19 @@ namespace VELNOTIX
     /// Camera blur by the Kawase method: each pixel averages its four diagonal neighbours at
     /// blurOffset texels.
     /// </summary>
-    public class KawaseBlur : MonoBehaviour
+    public class KawaseBlur : ImageEffect
     {
         [Range(0.0f, 5.0f)]
         public float blurOffset = 1.0f;
 
-        protected Material material;
-
-        void Awake()
+        protected override string shaderName
         {
-            material = new Material(Shader.Find("Hidden/KawaseBlur"));
+            get { return "Hidden/KawaseBlur"; }
         }
 
-        void OnRenderImage(RenderTexture source, RenderTexture destination)
+        protected override void SetParameters()
         {
-            // Pushed every frame so Inspector changes apply at once.
             material.SetFloat("_Offset", blurOffset);
-            Graphics.Blit(source, destination, material);
         }
     }
 }

@@ -6,7 +6,7 @@ namespace VELNOTIX
     /// Camera blur along the rays from a centre point (in 0..1 screen coordinates), stronger
     /// away from it; strength 0 is off.
     /// </summary>
-    public class RadialBlur : MonoBehaviour
+    public class RadialBlur : ImageEffect
     {
         [Range(0, 1)]
         public float strength = 0.1f;
@@ -15,20 +15,16 @@ namespace VELNOTIX
         [Range(0, 1)]
         public float centerY = 0.5f;
 
-        protected Material material;
-
-        void Awake()
+        protected override string shaderName
         {
-            material = new Material(Shader.Find("Hidden/RadialBlur"));
+            get { return "Hidden/RadialBlur"; }
         }
 
-        void OnRenderImage(RenderTexture source, RenderTexture destination)
+        protected override void SetParameters()
         {
-            // Pushed every frame so Inspector changes apply at once.
             material.SetFloat("_Strength", strength);
             material.SetFloat("_CenterX", centerX);
             material.SetFloat("_CenterY", centerY);
-            Graphics.Blit(source, destination, material);
         }
     }
 }
