@@ -20,7 +20,7 @@ public class EffectsTests : SceneTest
         var mat = renderer.materials[0];
         float scrolled = Time.time * 100;
         Assert.Equal(scrolled - Mathf.Floor(scrolled), mat.GetFloat("_Offset"), 5);
-        Assert.InRange(mat.GetFloat("_Offset"), 0f, 0.99999f);
+        Assert.True(mat.GetFloat("_Offset") >= 0f && mat.GetFloat("_Offset") < 1f); // [0, 1): the game clock is shared, so the value can sit just under 1
 
         water.Ripple();
         float large = 0, small = 0;
