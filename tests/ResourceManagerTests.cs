@@ -22,9 +22,13 @@ public class ResourceManagerTests : SceneTest
 
         string bundles = ResourceManager.GetLocalPath() + "AssetBundles/";
         Bundle(bundles + "AssetBundles", ("AssetBundleManifest.manifest",
-            Encoding.UTF8.GetBytes("{\"ui/main.ab\":[\"common/atlas.ab\"],\"common/atlas.ab\":[]}")));
+            Encoding.UTF8.GetBytes("{\"ui/main.ab\":[\"common/atlas.ab\"],\"common/atlas.ab\":[]," +
+                "\"ui/hud.ab\":[\"shared/fonts.ab\"],\"shared/fonts.ab\":[\"shared/base.ab\"],\"shared/base.ab\":[]}")));
         Bundle(bundles + "ui/main.ab", ("Panel.txt", Encoding.UTF8.GetBytes("panel")), ("Icon.png", Png));
         Bundle(bundles + "common/atlas.ab", ("Atlas.png", Png));
+        Bundle(bundles + "ui/hud.ab", ("Title.txt", new byte[1]), ("Badge.txt", new byte[1]), ("Icon.txt", new byte[1]));
+        Bundle(bundles + "shared/fonts.ab");
+        Bundle(bundles + "shared/base.ab", ("Core.txt", new byte[1]));
 
         VelnoTixSingleton<ResourceManager>.GenerateObject("ResourceManager");
         VelnoTixSingleton<ResourceManager>.Ins.Init();
@@ -113,6 +117,30 @@ public class ResourceManagerTests : SceneTest
         Assert.True(atlas);
         ResourceManager.UnloadAssetObject("common/atlas", "atlas");
         Assert.False(atlas);
+
+        // On the chain ui/hud -> shared/fonts -> shared/base, each asset after the first finds hud
+        // cached; base must still stay while hud has an asset left, whether loaded sync or async.
+        string[] hud = { "title", "badge", "icon" };
+        foreach (bool async in new[] { false, true })
+        {
+            foreach (var name in hud)
+            {
+                if (!async) Load<TextAsset>("ui/hud", name);
+                else
+                {
+                    TextAsset loaded = null;
+                    ResourceManager.LoadAssetObjectAsync<TextAsset>("ui/hud", name, null, t => loaded = t);
+                    Assert.True(RunUntil(() => loaded != null));
+                }
+            }
+            var core = Load<TextAsset>("shared/base", "core");
+            ResourceManager.UnloadAssetObject("shared/base", "core");
+            ResourceManager.UnloadAssetObject("ui/hud", hud[0]);
+            ResourceManager.UnloadAssetObject("ui/hud", hud[1]);
+            Assert.True(core);
+            ResourceManager.UnloadAssetObject("ui/hud", hud[2]);
+            Assert.False(core);
+        }
     }
 
     [Fact]

@@ -17,6 +17,8 @@ namespace VELNOTIX
 
         protected AssetBundleManifest manifest = null;
 
+        protected HashSet<string> cacheHitWalk = new HashSet<string>();
+
         public void Init()
         {
             m_localBundlePath = ResourceManager.GetLocalPath() + "AssetBundles/";
@@ -104,11 +106,16 @@ namespace VELNOTIX
             else
             {
                 bundleObject = bundleCache[assetbundlePath];
-                // As in LoadAssetBundleAsync, a cache hit gives the dependencies a reference too,
-                // since UnloadAssetBundle releases one on each of them.
-                foreach (var dependence in bundleObject.dependBundleObjects)
+                // A cache hit loads each dependency again, so the whole chain gets the references
+                // a fresh load gives and UnloadAssetBundle releases. A path already on this walk
+                // is only counted, so a cycle ends.
+                if (cacheHitWalk.Add(assetbundlePath))
                 {
-                    dependence.refCount++;
+                    foreach (var dependence in bundleObject.dependBundleObjects)
+                    {
+                        LoadAssetBundle(dependence.assetbundlePath, keepInMemory);
+                    }
+                    cacheHitWalk.Remove(assetbundlePath);
                 }
             }
             // Every call adds one reference, whether it hit the cache or loaded from file, so each
@@ -139,14 +146,9 @@ namespace VELNOTIX
                 var bundleObject = bundleCache[assetbundlePath];
                 if (bundleObject.assetbundle != null)
                 {
-                    bundleObject.refCount++;
-                    // On a cache hit the dependencies get a reference too, which mirrors the
-                    // cascading decrement in UnloadAssetBundle.
-                    foreach (var dependence in bundleObject.dependBundleObjects)
-                    {
-                        dependence.refCount++;
-                    }
-                    onloadCompleted(bundleObject);
+                    // A cache hit references the whole chain, as the blocking load's cache hit
+                    // does, which mirrors the cascading decrement in UnloadAssetBundle.
+                    onloadCompleted(LoadAssetBundle(assetbundlePath));
                 }
                 else
                 {
