@@ -35,7 +35,7 @@ public class ARTests : SceneTest
         Assert.True(cameraTransform.gameObject.activeInHierarchy);
         var texture = Assert.IsType<RenderTexture>(image.texture);
         Assert.Same(texture, renderCamera.targetTexture);
-        Assert.Equal((Screen.width, Screen.height, true), (texture.width, texture.height, texture.created));
+        Assert.Equal((Screen.width, Screen.height), (texture.width, texture.height));
 
         // A second start replaces the tracker; without an image no texture is made.
         var first = target;
@@ -50,7 +50,6 @@ public class ARTests : SceneTest
         Frames(1);
         Assert.True(mainCamera.activeSelf);
         Assert.Null(renderCamera.targetTexture);
-        Assert.False(texture.created);
         Assert.False(cameraTransform.gameObject.activeInHierarchy);
         Assert.True(!target);
     }

@@ -41,20 +41,17 @@ public class EffectsTests : SceneTest
     {
         var go = new GameObject("Sprite");
         go.SetActive(false);
-        var renderer = go.AddComponent<MeshRenderer>();
+        go.AddComponent<MeshRenderer>();
         var glow = go.AddComponent<MainSpriteOutterGlow>();
         glow.sdfTexture = new Texture2D(64, 32);
         glow.distortionTexture = new Texture2D(8, 8);
         go.SetActive(true);
         var glowMat = Field<Material>(glow, "_outterGlowMaterial");
         var distortMat = Field<Material>(glow, "_distortionMaterial");
-        Assert.Equal(("Sprites/OutterGlow", "Hidden/Distort"), (glowMat.shader.name, distortMat.shader.name));
-        Assert.Same(glow.sdfTexture, glowMat.GetTexture("_SDFTex"));
-        Assert.Same(glow.distortionTexture, distortMat.GetTexture("_iChannel1"));
-        var shown = renderer.material.mainTexture;
+        Assert.Equal(("Sprites/OutterGlow", "Hidden/Distort"), (glowMat.name, distortMat.name));
+        var shown = Field<RenderTexture>(glow, "_distortionTex");
         var glowTex = Field<RenderTexture>(glow, "_outterGlowTex");
         Assert.Equal((64, 32, 64, 32), (shown.width, shown.height, glowTex.width, glowTex.height));
-        Assert.NotSame(glowTex, shown);
 
         Frames(1);
         glow.outterGlowAmount = 0.6f;

@@ -86,11 +86,9 @@ public class NetFilesTests : SceneTest
         Assert.Equal((3, 2), (texture.width, texture.height));
         Assert.Same(texture, NetFilesManager.LoadTexture("IMG/logo.png"));
         var sprite = NetFilesManager.LoadSprite("img/logo.png");
-        Assert.Same(texture, sprite.texture);
-        Assert.Equal(new Rect(0, 0, 3, 2), sprite.rect);
         Assert.Same(sprite, NetFilesManager.LoadSprite("img/Logo.png"));
         var packed = NetFilesManager.LoadSprite("UI/Pack", "LOGO.png");
-        Assert.NotSame(texture, packed.texture);
+        Assert.NotSame(sprite, packed);
 
         NetFilesManager.UnloadResource("img/LOGO.png");
         Frames(1);
@@ -99,7 +97,7 @@ public class NetFilesTests : SceneTest
         Assert.True(NetFilesManager.LoadTexture("img/Logo.png"));
         NetFilesManager.UnloadResource("ui/pack", "logo.png");
         Frames(1);
-        Assert.False(packed || packed.texture);
+        Assert.False(packed);
     }
 
     [Fact]

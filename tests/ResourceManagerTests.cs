@@ -49,7 +49,7 @@ public class ResourceManagerTests : SceneTest
     public void ResourcesAssetsLoadSyncAndAsync()
     {
         var note = Load<TextAsset>("Texts/Note");
-        Assert.Equal("note", note.text);
+        Assert.Equal("note", Encoding.UTF8.GetString(note.bytes));
 
         GameObject box = null;
         ResourceManager.LoadAssetObjectAsync<GameObject>("Prefabs/Box", null, g => box = g);
@@ -92,13 +92,13 @@ public class ResourceManagerTests : SceneTest
         ResourceManager.LoadAssetObjectAsync<Texture2D>("UI/Main", "Icon", null, t => icon = t);
         Assert.True(RunUntil(() => icon != null));
         Assert.Equal((3, 2), (icon.width, icon.height));
-        Assert.Equal("panel", Load<TextAsset>("ui/main", "PANEL").text);
+        Assert.Equal("panel", Encoding.UTF8.GetString(Load<TextAsset>("ui/main", "PANEL").bytes));
         Assert.Equal(new[] { "panel.txt", "icon.png" }, ResourceManager.GetAllAssetsNameInAB("UI/Main"));
 
         var main = ResourceManager.LoadAssetBundle("ui/main");
         var atlas = Assert.Single(main.dependBundleObjects);
         Assert.Equal("common/atlas.ab", atlas.assetbundlePath);
-        Assert.True(atlas.assetbundle.LoadAsset<Texture2D>("atlas"));
+        Assert.True(atlas.assetbundle.LoadAsset("atlas"));
     }
 
     [Fact]

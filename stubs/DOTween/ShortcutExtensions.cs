@@ -67,19 +67,19 @@ namespace DG.Tweening
         }
 
         /// <summary>
-        /// Kills the tweens of this component, without callbacks. Returns how many were killed.
+        /// Kills the tweens of this component, without callbacks.
         /// </summary>
-        public static int DOKill(this Component target)
+        public static void DOKill(this Component target)
         {
-            return TweenRunner.Kill(target);
+            TweenRunner.Kill(target);
         }
 
         /// <summary>
-        /// Kills the tweens of this material, without callbacks. Returns how many were killed.
+        /// Kills the tweens of this material, without callbacks.
         /// </summary>
-        public static int DOKill(this Material target)
+        public static void DOKill(this Material target)
         {
-            return TweenRunner.Kill(target);
+            TweenRunner.Kill(target);
         }
     }
 }

@@ -26,9 +26,8 @@ namespace DG.Tweening
             instance.tweens.Add(tween);
         }
 
-        internal static int Kill(Object target)
+        internal static void Kill(Object target)
         {
-            int count = 0;
             if (instance != null)
             {
                 foreach (Tween tween in instance.tweens)
@@ -36,11 +35,9 @@ namespace DG.Tweening
                     if (!tween.killed && ReferenceEquals(tween.target, target))
                     {
                         tween.killed = true;
-                        count++;
                     }
                 }
             }
-            return count;
         }
 
         void Update()

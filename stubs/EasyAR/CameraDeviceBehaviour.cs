@@ -7,17 +7,10 @@ namespace EasyAR
     public class CameraDeviceBaseBehaviour : MonoBehaviour
     {
         /// <summary>
-        /// When true, the device opens and starts capturing in Start.
+        /// When true, the SDK opens the device in Start; the project turns it off and opens the
+        /// device itself, so the stand-in does not read it.
         /// </summary>
         public bool CaptureWhenStart = true;
-
-        protected virtual void Start()
-        {
-            if (CaptureWhenStart)
-            {
-                OpenAndStart();
-            }
-        }
 
         /// <summary>
         /// Opens the camera and starts capturing. There is no camera here (and the engine is not

@@ -28,24 +28,22 @@ namespace EasyAR
     }
 
     /// <summary>
-    /// The target a behaviour describes: its id and name.
+    /// The target a behaviour describes: its id and name. The id comes from the SDK's runtime when
+    /// the target is loaded, which never happens here, so it stays 0.
     /// </summary>
     public class ImageTarget
     {
         public int Id { get; private set; }
         public string Name { get; private set; }
 
-        public ImageTarget(int id, string name)
+        public ImageTarget(string name)
         {
-            Id = id;
             Name = name;
         }
     }
 
     public class ImageTargetBaseBehaviour : TargetAbstractBehaviour
     {
-        private static int nextTargetId = 1;
-
         /// <summary>
         /// The image file of the target.
         /// </summary>
@@ -59,11 +57,11 @@ namespace EasyAR
         public event Action<ImageTargetBaseBehaviour, ImageTrackerBaseBehaviour, bool> TargetUnload;
 
         /// <summary>
-        /// Gives the behaviour its target, named after its object, with an id of its own.
+        /// Gives the behaviour its target, named after its object.
         /// </summary>
         protected virtual void Awake()
         {
-            Target = new ImageTarget(nextTargetId++, gameObject.name);
+            Target = new ImageTarget(gameObject.name);
         }
     }
 }

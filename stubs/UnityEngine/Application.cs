@@ -6,11 +6,10 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8,
-        Android = 11, LinuxPlayer = 13, LinuxEditor = 16
+        OSXEditor = 0, OSXPlayer = 1, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13
     }
 
-    public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+    public enum LogType { Error = 0, Warning = 2, Log = 3, Exception = 4 }
 
     public static class Time
     {
@@ -82,7 +81,6 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         public static int GetInt(string key, int defaultValue) { return defaultValue; }
-        public static int GetInt(string key) { return 0; }
     }
 
     /// <summary>There is no Java here: calls do nothing, typed calls return the default.</summary>

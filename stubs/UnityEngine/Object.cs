@@ -30,7 +30,6 @@ namespace UnityEngine
 
         /// <summary>Takes effect at the end of the frame.</summary>
         public static void Destroy(Object obj) { if (obj) EngineLoop.QueueDestroy(obj); }
-        public static void Destroy(Object obj, float t) { Destroy(obj); }
         public static void DestroyImmediate(Object obj) { if (obj) EngineLoop.DestroyNow(obj); }
         /// <summary>No scene is ever loaded here, so every object survives.</summary>
         public static void DontDestroyOnLoad(Object target) { }
@@ -42,7 +41,6 @@ namespace UnityEngine
             if (copy is GameObject go) go.transform.position = position;
             return copy;
         }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Instantiate<Object>(original, position, rotation); }
 
         /// <summary>The active components of type T in the scene, parents before children.</summary>
         public static T[] FindObjectsOfType<T>() where T : Object
@@ -67,8 +65,6 @@ namespace UnityEngine
         internal bool m_IsAsset;
         internal Prefab m_Prefab;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, false) { }
 
         internal GameObject(string name, bool isAsset)
@@ -82,7 +78,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return m_Transform; } }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return m_ActiveSelf; } }
 
         public bool activeInHierarchy
@@ -187,15 +182,11 @@ namespace UnityEngine
             return default(T);
         }
 
-        /// <summary>An active game object by name, or by path when the name holds '/'.</summary>
+        /// <summary>An active game object by name.</summary>
         public static GameObject Find(string name)
         {
             foreach (var go in EngineLoop.AllGameObjects())
-            {
-                if (!go.activeInHierarchy) continue;
-                if (name.Contains("/") ? go.transform.GetPath() == name.TrimStart('/') : go.name == name)
-                    return go;
-            }
+                if (go.activeInHierarchy && go.name == name) return go;
             return null;
         }
     }
@@ -209,9 +200,6 @@ namespace UnityEngine
         public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
 
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-        public Component GetComponent(string type) { return m_GameObject.GetComponent(type); }
-        public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
         public T GetComponentInParent<T>() { return m_GameObject.GetComponentInParent<T>(); }
     }
 
@@ -226,8 +214,6 @@ namespace UnityEngine
         internal Transform() { }
 
         public Transform parent { get { return m_Parent; } set { SetParent(value); } }
-        public int childCount { get { return m_Children.Count; } }
-        public Transform GetChild(int index) { return m_Children[index]; }
         public IEnumerator GetEnumerator() { return new List<Transform>(m_Children).GetEnumerator(); }
 
         public void SetParent(Transform p) { SetParent(p, true); }
@@ -260,8 +246,6 @@ namespace UnityEngine
         }
 
         public Transform FindChild(string path) { return Find(path); }
-
-        internal string GetPath() { return m_Parent == null ? gameObject.name : m_Parent.GetPath() + "/" + gameObject.name; }
 
         public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
         public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }

@@ -2,13 +2,11 @@
 // {"name":"X","active":true,
 //  "components":[{"type":"UnityEngine.UI.Text","fields":{"text":"..."}}],
 //  "children":[ ...same shape... ]}
-// "type" is a full type name; fields and properties are set by name. A value may be a number,
-// string, bool, array, a vector {"x","y","z","w"}, a colour {"r","g","b","a"}, a rect
-// {"x","y","width","height"}, or a reference {"ref":"path/from/root","type":"Component.Type"}
-// ("" is the root; without "type" the game object itself). Instantiate builds a fresh copy,
+// "type" is a full type name; fields and properties are set by name. A value may be an array, a
+// colour {"r","g","b","a"} or a reference {"ref":"path/from/root","type":"Component.Type"}
+// (without "type" the game object itself). Instantiate builds a fresh copy,
 // sets every value, then wakes the copy (Awake, OnEnable) as the engine does.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -94,17 +92,7 @@ namespace UnityEngine
 
         static object Convert(JsonElement value, Type type, GameObject root)
         {
-            if (value.ValueKind == JsonValueKind.Null) return null;
-            if (type == typeof(string)) return value.GetString();
-            if (type == typeof(bool)) return value.GetBoolean();
-            if (type == typeof(int)) return value.GetInt32();
-            if (type == typeof(float)) return value.GetSingle();
-            if (type.IsEnum) return value.ValueKind == JsonValueKind.String ? Enum.Parse(type, value.GetString()) : Enum.ToObject(type, value.GetInt32());
-            if (type == typeof(Vector2)) return new Vector2(F(value, "x"), F(value, "y"));
-            if (type == typeof(Vector3)) return new Vector3(F(value, "x"), F(value, "y"), F(value, "z"));
-            if (type == typeof(Vector4)) return new Vector4(F(value, "x"), F(value, "y"), F(value, "z"), F(value, "w"));
             if (type == typeof(Color)) return new Color(F(value, "r"), F(value, "g"), F(value, "b"), value.TryGetProperty("a", out var a) ? a.GetSingle() : 1f);
-            if (type == typeof(Rect)) return new Rect(F(value, "x"), F(value, "y"), F(value, "width"), F(value, "height"));
             if (type.IsArray)
             {
                 var items = value.EnumerateArray().Select(e => Convert(e, type.GetElementType(), root)).ToArray();
@@ -112,19 +100,12 @@ namespace UnityEngine
                 Array.Copy(items, array, items.Length);
                 return array;
             }
-            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
-            {
-                var list = (IList)Activator.CreateInstance(type);
-                foreach (var e in value.EnumerateArray()) list.Add(Convert(e, type.GetGenericArguments()[0], root));
-                return list;
-            }
             if (typeof(Object).IsAssignableFrom(type) && value.TryGetProperty("ref", out var path))
             {
-                string p = path.GetString();
-                Transform t = p.Length == 0 ? root.transform : root.transform.Find(p);
-                if (t == null) throw new ArgumentException("Prefab reference not found: " + p);
+                Transform t = root.transform.Find(path.GetString());
+                if (t == null) throw new ArgumentException("Prefab reference not found: " + path.GetString());
                 if (value.TryGetProperty("type", out var componentType)) return t.gameObject.GetComponent(FindType(componentType.GetString()));
-                return typeof(Component).IsAssignableFrom(type) ? (object)t.gameObject.GetComponent(type) : t.gameObject;
+                return t.gameObject;
             }
             throw new NotSupportedException("Prefab value of type " + type + ": " + value);
         }

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine: textures, materials, shaders, cameras and renderers. Shaders are
 // art and are not here (Shader.Find gives a named placeholder); nothing is drawn (Blit and Clear
 // do nothing), but materials keep the values the scripts set, as the engine's do.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -33,21 +32,14 @@ namespace UnityEngine
         public static RenderTexture active { get; set; }
         public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
         public RenderTexture(int width, int height, int depth, RenderTextureFormat format) : this(width, height, depth) { }
-        public bool created { get; private set; }
-        public bool Create() { return created = true; }
-        public void Release() { created = false; }
+        public bool Create() { return true; }
+        public void Release() { }
     }
 
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public Vector2 pivot { get; private set; }
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
-        {
-            return new Sprite { texture = texture, rect = rect, pivot = pivot };
-        }
+        /// <summary>Nothing is drawn, so the sprite keeps none of its texture.</summary>
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite(); }
     }
 
     public class Shader : Object
@@ -65,24 +57,18 @@ namespace UnityEngine
     {
         readonly Dictionary<string, object> m_Values = new Dictionary<string, object>();
 
-        public Shader shader { get; set; }
-        public Material(Shader shader) { this.shader = shader; name = shader ? shader.name : ""; }
-        public Material(Material source) : this(source.shader) { foreach (var kv in source.m_Values) m_Values[kv.Key] = kv.Value; }
+        public Material(Shader shader) { name = shader ? shader.name : ""; }
 
         public void SetFloat(string name, float value) { m_Values[name] = value; }
         public float GetFloat(string name) { return m_Values.TryGetValue(name, out var v) && v is float f ? f : 0f; }
         public void SetColor(string name, Color value) { m_Values[name] = value; }
-        public Color GetColor(string name) { return m_Values.TryGetValue(name, out var v) && v is Color c ? c : default(Color); }
         public void SetTexture(string name, Texture value) { m_Values[name] = value; }
-        public Texture GetTexture(string name) { return m_Values.TryGetValue(name, out var v) ? v as Texture : null; }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+        public Texture mainTexture { set { SetTexture("_MainTex", value); } }
     }
 
     public static class Graphics
     {
-        public static void Blit(Texture source, RenderTexture dest) { }
         public static void Blit(Texture source, RenderTexture dest, Material mat) { }
-        public static void Blit(Texture source, RenderTexture dest, Material mat, int pass) { }
     }
 
     public static class GL
@@ -101,7 +87,6 @@ namespace UnityEngine
     {
         Material[] m_Materials;
         public bool enabled { get; set; } = true;
-        public Material sharedMaterial { get; set; }
 
         /// <summary>The renderer's own copies, made the first time they are asked for.</summary>
         public Material[] materials
@@ -109,7 +94,7 @@ namespace UnityEngine
             get
             {
                 if (m_Materials == null)
-                    m_Materials = new[] { sharedMaterial ? new Material(sharedMaterial) : new Material(Shader.Find("Standard")) };
+                    m_Materials = new[] { new Material(Shader.Find("Standard")) };
                 return m_Materials;
             }
             set { m_Materials = value; }

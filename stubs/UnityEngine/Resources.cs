@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Text;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -14,10 +13,8 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly byte[] m_Bytes;
-        public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text)) { }
         internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
         public byte[] bytes { get { return m_Bytes; } }
-        public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
     }
 
     public class ResourceRequest : AsyncOperation
@@ -114,8 +111,6 @@ namespace UnityEngine
                     m_Dependencies[bundle.Name] = bundle.Value.EnumerateArray().Select(e => e.GetString()).ToArray();
         }
 
-        public string[] GetAllAssetBundles() { return m_Dependencies.Keys.ToArray(); }
-
         /// <summary>Direct and indirect dependencies of a bundle.</summary>
         public string[] GetAllDependencies(string assetBundleName)
         {
@@ -188,8 +183,6 @@ namespace UnityEngine
                 m_Loaded[key] = asset = Resources.CreateAsset(Path.GetFileNameWithoutExtension(entry.file), Path.GetExtension(entry.file), entry.data);
             return type.IsInstanceOfType(asset) ? asset : null;
         }
-
-        public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name, typeof(T)) as T; }
 
         public AssetBundleRequest LoadAssetAsync(string name, Type type)
         {

@@ -11,7 +11,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> m_Listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) { m_Listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { m_Listeners.Remove(call); }
         public void RemoveAllListeners() { m_Listeners.Clear(); }
         public void Invoke() { foreach (var call in m_Listeners.ToArray()) call(); }
     }
@@ -36,10 +35,7 @@ namespace UnityEngine.UI
 
     public class MaskableGraphic : Graphic { }
 
-    public class Image : MaskableGraphic
-    {
-        public Sprite sprite { get; set; }
-    }
+    public class Image : MaskableGraphic { }
 
     public class RawImage : MaskableGraphic
     {
@@ -52,10 +48,7 @@ namespace UnityEngine.UI
         public string text { get; set; } = "";
     }
 
-    public class Selectable : MonoBehaviour
-    {
-        public bool interactable { get; set; } = true;
-    }
+    public class Selectable : MonoBehaviour { }
 
     public class Button : Selectable
     {
