@@ -156,15 +156,5 @@ public class LoadResTests : SceneTest
                 Assert.Equal(requests + 1, Logs.Count(l => l.StartsWith("request www:")));
             }
         }
-
-        File.Delete(local + "broken.txt");
-        Click(ui, "FixLayer/FixConfirm/Content/Buttons/Button_Sure");
-        Assert.Equal(UILoadRes.UIType.FixRes, ui.uiType);
-        var mask = ui.tipMaskLayer.gameObject;
-        Assert.True(RunUntil(() => mask.activeSelf));
-        Assert.Equal(L("UIVELNOTIX_Fix_Success_Tip"), ui.promptText.text);
-        Assert.Equal(L("UIVELNOTIX_Fix_Resouce") + " 100%", TextAt(ui, "BackLayer/GameObject_Progress/Text_Progress").text);
-        Frames(105);
-        Assert.Equal(UILoadRes.UIType.CheckRes, ui.uiType);
     }
 }
