@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: textures, materials, shaders, cameras and renderers. Shaders are
 // art and are not here (Shader.Find gives a named placeholder); nothing is drawn (Blit and Clear
-// do nothing), but materials keep the values the scripts set, as the engine's do.
+// do nothing), but materials keep the float values the scripts set, as the engine's do; colours
+// and textures are only read by drawing, so they are not kept.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -55,14 +56,14 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly Dictionary<string, object> m_Values = new Dictionary<string, object>();
+        readonly Dictionary<string, float> m_Values = new Dictionary<string, float>();
 
         public Material(Shader shader) { name = shader ? shader.name : ""; }
 
         public void SetFloat(string name, float value) { m_Values[name] = value; }
-        public float GetFloat(string name) { return m_Values.TryGetValue(name, out var v) && v is float f ? f : 0f; }
-        public void SetColor(string name, Color value) { m_Values[name] = value; }
-        public void SetTexture(string name, Texture value) { m_Values[name] = value; }
+        public float GetFloat(string name) { return m_Values.TryGetValue(name, out var v) ? v : 0f; }
+        public void SetColor(string name, Color value) { }
+        public void SetTexture(string name, Texture value) { }
         public Texture mainTexture { set { SetTexture("_MainTex", value); } }
     }
 
