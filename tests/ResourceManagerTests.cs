@@ -20,19 +20,22 @@ public class ResourceManagerTests : SceneTest
         File.WriteAllText(res + "/Texts/Kept.txt", "kept");
         File.WriteAllText(res + "/Prefabs/Box.prefab", "{\"name\":\"Box\",\"active\":true,\"components\":[],\"children\":[]}");
 
-        string bundles = ResourceManager.GetLocalPath() + "AssetBundles/";
+        string bundles = Bundles;
         Bundle(bundles + "AssetBundles", ("AssetBundleManifest.manifest",
-            Encoding.UTF8.GetBytes("{\"ui/main.ab\":[\"common/atlas.ab\"],\"common/atlas.ab\":[]," +
+            Encoding.UTF8.GetBytes("{\"ui/main.ab\":[\"common/atlas.ab\"],\"common/atlas.ab\":[],\"ui/lone.ab\":[\"common/gone.ab\"]," +
                 "\"ui/hud.ab\":[\"shared/fonts.ab\"],\"shared/fonts.ab\":[\"shared/base.ab\"],\"shared/base.ab\":[]}")));
         Bundle(bundles + "ui/main.ab", ("Panel.txt", Encoding.UTF8.GetBytes("panel")), ("Icon.png", Png));
         Bundle(bundles + "common/atlas.ab", ("Atlas.png", Png));
         Bundle(bundles + "ui/hud.ab", ("Title.txt", new byte[1]), ("Badge.txt", new byte[1]), ("Icon.txt", new byte[1]));
         Bundle(bundles + "shared/fonts.ab");
         Bundle(bundles + "shared/base.ab", ("Core.txt", new byte[1]));
+        Bundle(bundles + "ui/lone.ab", ("Note.txt", new byte[1]));
 
         VelnoTixSingleton<ResourceManager>.GenerateObject("ResourceManager");
         VelnoTixSingleton<ResourceManager>.Ins.Init();
     }
+
+    static string Bundles => ResourceManager.GetLocalPath() + "AssetBundles/";
 
     static void Bundle(string path, params (string name, byte[] data)[] assets)
     {
@@ -118,6 +121,19 @@ public class ResourceManagerTests : SceneTest
         ResourceManager.UnloadAssetObject("common/atlas", "atlas");
         Assert.False(atlas);
 
+        // A second async request that joins the running load references the dependency too.
+        TextAsset joinedPanel = null;
+        Texture2D joinedIcon = null;
+        ResourceManager.LoadAssetObjectAsync<TextAsset>("ui/main", "panel", null, t => joinedPanel = t);
+        ResourceManager.LoadAssetObjectAsync<Texture2D>("ui/main", "icon", null, t => joinedIcon = t);
+        Assert.True(RunUntil(() => joinedPanel && joinedIcon));
+        atlas = Load<Texture2D>("common/atlas", "atlas");
+        ResourceManager.UnloadAssetObject("ui/main", "panel");
+        ResourceManager.UnloadAssetObject("ui/main", "icon");
+        Assert.True(atlas);
+        ResourceManager.UnloadAssetObject("common/atlas", "atlas");
+        Assert.False(atlas);
+
         // On the chain ui/hud -> shared/fonts -> shared/base, each asset after the first finds hud
         // cached; base must still stay while hud has an asset left, whether loaded sync or async.
         string[] hud = { "title", "badge", "icon" };
@@ -144,11 +160,50 @@ public class ResourceManagerTests : SceneTest
     }
 
     [Fact]
-    public void MissingBundleGivesNull()
+    public void MissingOrBrokenBundleGivesNull()
     {
         Assert.Null(Load<TextAsset>("ui/none", "panel"));
         bool called = false;
         ResourceManager.LoadAssetObjectAsync<TextAsset>("ui/none", "panel", null, t => called = t == null);
         Assert.True(RunUntil(() => called));
+
+        // Once the bundle is there, an async request fills the empty entry with one reference.
+        Bundle(Bundles + "ui/none.ab", ("Panel.txt", new byte[1]));
+        TextAsset panel = null;
+        ResourceManager.LoadAssetObjectAsync<TextAsset>("ui/none", "panel", null, t => panel = t);
+        Assert.True(RunUntil(() => panel != null));
+        ResourceManager.UnloadAssetObject("ui/none", "panel");
+        ResourceManager.UnloadAssetObject("ui/none", "panel");
+        Assert.False(panel);
+
+        // A file that is not a bundle: an async request is answered, also after a blocking load.
+        File.WriteAllText(Bundles + "ui/broken.ab", "not a bundle");
+        foreach (bool blockingFirst in new[] { false, true })
+        {
+            if (blockingFirst) Assert.Null(Load<TextAsset>("ui/broken", "panel"));
+            called = false;
+            ResourceManager.LoadAssetObjectAsync<TextAsset>("ui/broken", "panel", null, t => called = t == null);
+            Assert.True(RunUntil(() => called));
+        }
+    }
+
+    [Fact]
+    public void BundleLoadsAndUnloadsWithAMissingDependencyOrWithoutTheManifest()
+    {
+        // ui/lone's dependency common/gone is not there.
+        var note = Load<TextAsset>("ui/lone", "note");
+        ResourceManager.UnloadAssetObject("ui/lone", "note");
+        Assert.False(note);
+        ResourceManager.LoadAssetObjectAsync<TextAsset>("ui/lone", "note", null, t => note = t);
+        Assert.True(RunUntil(() => note));
+        ResourceManager.UnloadAssetObject("ui/lone", "note");
+        Assert.False(note);
+
+        // Without the manifest bundle, bundles load and their dependencies are not followed.
+        File.Delete(Bundles + "AssetBundles");
+        VelnoTixSingleton<ResourceManager>.Ins.Init();
+        TextAsset panel = null;
+        ResourceManager.LoadAssetObjectAsync<TextAsset>("ui/main", "panel", null, t => panel = t);
+        Assert.True(RunUntil(() => panel != null));
     }
 }

@@ -92,11 +92,11 @@ namespace VELNOTIX
                         if (dependence != assetbundlePath)
 
                         {
-                            // A dependency can be null if its file is missing, and that null is
-                            // still added to the list.
+                            // A dependency whose file is missing loads as null and is left out of
+                            // the list.
                             var dependenceObj = LoadAssetBundle(dependence, keepInMemory);
 
-                            bundleObject.dependBundleObjects.Add(dependenceObj);
+                            if (dependenceObj != null) bundleObject.dependBundleObjects.Add(dependenceObj);
 
                         }
                     }
@@ -132,12 +132,12 @@ namespace VELNOTIX
 
         public void LoadAssetBundleAsync(string assetbundlePath, Action<BundleObject> onloadCompleted)
         {
-            // When a load of this path is already running, the caller only joins it. It adds a
-            // reference and is called back when that load completes.
+            // When a load of this path is already running, the caller only joins it. When that
+            // load completes, the caller's references are added as on a cache hit, dependencies
+            // included, and it is called back.
             if (asyncLoadQueue.Contains(assetbundlePath))
             {
-                bundleCache[assetbundlePath].refCount++;
-                bundleCache[assetbundlePath].onComplete += onloadCompleted;
+                bundleCache[assetbundlePath].onComplete += (obj) => onloadCompleted(obj != null ? LoadAssetBundle(assetbundlePath) : null);
                 return;
             }
 
@@ -181,7 +181,11 @@ namespace VELNOTIX
             }
             else
             {
+                // An entry left without a bundle by a failed blocking load: this caller adds its
+                // reference and is called back like the first caller of a fresh entry.
                 bundleObject = bundleCache[assetbundlePath];
+                bundleObject.refCount++;
+                bundleObject.onComplete += onloadCompleted;
             }
 
             var path = GetAssetBundlePath(assetbundlePath);
@@ -200,11 +204,13 @@ namespace VELNOTIX
 
             yield return ret;
 
-            // On these early exits the path stays in asyncLoadQueue and the cache, and onComplete
-            // never runs.
+            // A bundle that does not load ends the request as a missing file does.
             if (ret.assetBundle == null)
             {
                 Debug.LogError(" Load AssetBundle error:" + assetbundlePath);
+                asyncLoadQueue.Remove(assetbundlePath);
+                bundleCache.Remove(assetbundlePath);
+                bundleObject.onComplete(null);
                 yield break;
             }
 
@@ -219,8 +225,8 @@ namespace VELNOTIX
 
             bundleObject.assetbundle = assetbundle;
 
-            // Unlike the blocking load, this reads manifest without a null check.
-            var dependencies = manifest.GetAllDependencies(assetbundlePath);
+            // As in the blocking load, a missing manifest means no dependencies are followed.
+            var dependencies = manifest != null ? manifest.GetAllDependencies(assetbundlePath) : new string[0];
             // Example: with 3 dependencies, one of which is this path, needLoad becomes 2 after
             // the skip. Each dependency callback then lowers it by one.
             needLoad = dependencies.Length;
@@ -233,7 +239,7 @@ namespace VELNOTIX
                 }
                 LoadAssetBundleAsync(dependence, (obj) =>
                 {
-                    bundleObject.dependBundleObjects.Add(obj);
+                    if (obj != null) bundleObject.dependBundleObjects.Add(obj);
                     needLoad--;
                 });
             }

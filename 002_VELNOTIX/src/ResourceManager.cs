@@ -68,7 +68,7 @@ public class ResourceManager : VelnoTixSingleton<ResourceManager>
         {
             return ObjectType.Shader;
         }
-        else if (typeof(Texture) == assetType || typeof(Sprite) == assetType)
+        else if (typeof(Texture).IsAssignableFrom(assetType) || typeof(Sprite) == assetType)
         {
             return ObjectType.Texture;
         }
@@ -199,12 +199,11 @@ public class ResourceManager : VelnoTixSingleton<ResourceManager>
         // earlier load failed; in that case the asset is loaded again.
         if (assetCache.TryGetValue(uri, out assetObject))
         {
-            // This increment and the one in the coroutine both apply when obj is still null, so
-            // that path adds two references for one request, and each needs its own unload.
-            assetObject.refCount ++;
-
+            // A hit adds this request's reference here; while obj is still null, the coroutine
+            // adds it.
             if (assetObject.obj)
             {
+                assetObject.refCount ++;
                 if (progress != null)
                 {
                     progress(1f);
@@ -317,10 +316,8 @@ public class ResourceManager : VelnoTixSingleton<ResourceManager>
             assetObject.assetName = resouceName;
             assetObject.assetbundle  = null;
             assetObject.assetbundlePath  = "";
-            // Loaded without assetType, so Resources returns the first object at that path
-            // whatever its type; the typed wrapper then casts with "as" and can yield null on a
-            // mismatch.
-            assetObject.obj = Resources.Load(resouceName);
+            // Loaded with assetType, so Resources returns the object of that type at that path.
+            assetObject.obj = Resources.Load(resouceName, assetType);
             assetObject.refCount = 0;
             assetObject.objectType = GetAssetType(assetType);
             assetObject.keepInMemory = keepInMemory;
@@ -391,14 +388,17 @@ public class ResourceManager : VelnoTixSingleton<ResourceManager>
 
         if (progress != null)
         {
-            // Reported once before the request is awaited, so usually only this early value and no
-            // final 1 reach the caller.
+            // Reported once before the request is awaited and once more when it is done.
             progress(loadRequest.progress);
         }
         yield return loadRequest;
             
         if (loadRequest.isDone)
         {
+            if (progress != null)
+            {
+                progress(loadRequest.progress);
+            }
             existAssetObj.obj = loadRequest.asset;
             onloadCompleted(loadRequest.asset);
             asyncLoadQueue.Remove(resouceName);
