@@ -87,8 +87,13 @@ public class NetFilesTests : SceneTest
         Assert.Same(texture, NetFilesManager.LoadTexture("IMG/logo.png"));
         var sprite = NetFilesManager.LoadSprite("img/logo.png");
         Assert.Same(sprite, NetFilesManager.LoadSprite("img/Logo.png"));
-        var packed = NetFilesManager.LoadSprite("UI/Pack", "LOGO.png");
+        var packed = NetFilesManager.LoadSprite("ui/pack", "LOGO.png");
+        Assert.True(packed);
         Assert.NotSame(sprite, packed);
+        // A file that is not there yet gives nothing and is not cached: once there, it loads.
+        Assert.Null(NetFilesManager.LoadSprite("img/late.png"));
+        Write("img/late.png", Png);
+        Assert.Equal(3, NetFilesManager.LoadTexture("img/late.png").width);
 
         NetFilesManager.UnloadResource("img/LOGO.png");
         Frames(1);

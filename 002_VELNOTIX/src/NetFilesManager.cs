@@ -124,16 +124,17 @@ namespace VELNOTIX {
                 switch (loadType) {
                     case NetFilesLoadType.PackageDecrypt:
                         data = ZipUtils.LoadZipFileData(zipPath, fileName, true);
-                        // Unlike the loose-file overload, a failed decrypt only logs and keeps
-                        // going, so the undecrypted bytes are returned or unzipped.
+                        // As in the loose-file overload, a failed decrypt gives null.
                         if (data != null && data.Length > 0 && !CryptoUtils.DecryptData(ref data)) {
                             Debug.LogWarning("DecryptData Failed:" + packagePath + "/" + fileName);
+                            return null;
                         }
                         break;
                     case NetFilesLoadType.PackageDecryptGZip:
                         data = ZipUtils.LoadZipFileData(zipPath, fileName, true);
                         if (data != null && data.Length > 0 && !CryptoUtils.DecryptData(ref data)) {
                             Debug.LogWarning("DecryptData Failed:" + packagePath + "/" + fileName);
+                            return null;
                         }
                         // Runs even when the entry was missing and data is null.
                         data = ZipUtils.UnGZip(data);
@@ -307,11 +308,15 @@ namespace VELNOTIX {
             // Keys are case-insensitive: "A.png" and "a.png" share one entry.
             string key = filePath.ToLower();
             if (!sCachedTextureDic.TryGetValue(key, out fileRes)) {
-                // The entry is cached before loading, so a failed load stays cached and later
-                // calls return it without retrying.
+                // The entry is cached before loading; a file that is missing or does not decrypt
+                // leaves no entry and no texture, so a later call tries again.
                 sCachedTextureDic[key] = fileRes = new NetFileTexture();
                 fileRes.path = key;// 缓存中路径为小写
                 byte[] data = NetFilesManager.LoadNetFileData(filePath,loadType);
+                if (data == null) {
+                    sCachedTextureDic.Remove(key);
+                    return fileRes;
+                }
                 // The 2x2 size is only a placeholder, since LoadImage resizes the texture to the
                 // decoded image. The final true argument makes it non-readable after upload.
                 Texture2D texture = new Texture2D(2, 2, format, mipmap);
@@ -336,6 +341,10 @@ namespace VELNOTIX {
                 sCachedTextureDic[key] = fileRes = new NetFileTexture();
                 fileRes.path = key;// 缓存中路径为小写
                 byte[] data = NetFilesManager.LoadNetFileData(packagePath, fileName, loadType);
+                if (data == null) {
+                    sCachedTextureDic.Remove(key);
+                    return fileRes;
+                }
                 Texture2D texture = new Texture2D(2, 2, format, mipmap);
                 texture.LoadImage(data, true);
                 fileRes.texture = texture;

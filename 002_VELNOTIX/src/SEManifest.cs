@@ -35,9 +35,11 @@ namespace VELNOTIX
             Name = keyValue[0];
             URL = keyValue[1];
             MD5 = keyValue[2];
-            // int.Parse throws on text that is not a number. LoadFromFile catches this, but a
-            // direct LoadFromBytes call does not.
-            Size = int.Parse(keyValue[3]);
+            // A size that is not a number makes the line malformed.
+            if (!int.TryParse(keyValue[3], out Size))
+            {
+                return false;
+            }
 
             return true;
         }
@@ -74,13 +76,13 @@ namespace VELNOTIX
                 if (keyValueLine[i] != string.Empty)
                 {
                     ResInfo resinfo = new ResInfo(isNetFile);
-                    // A malformed line makes the whole result false but is still stored, with its
-                    // URL possibly null. A null URL makes the indexer throw.
+                    // A malformed line makes the whole result false. One with fewer than four
+                    // fields has no URL and is not stored.
                     flag &= resinfo.LoadFromStr(keyValueLine[i]);
 
                     // Entries are keyed by URL, not by Name, and a duplicate URL overwrites the
                     // earlier entry.
-                    resMap[resinfo.URL] = resinfo;
+                    if (resinfo.URL != null) resMap[resinfo.URL] = resinfo;
                 }
             }
             return flag;
