@@ -144,6 +144,19 @@ public class UpdateRunTests : SceneTest
     }
 
     [Fact]
+    public void ManifestThatFailsOverHttpsIsRetriedButNeverFetchedOverHttp()
+    {
+        Serve();
+        // The check reply names https addresses, which this http-only server cannot answer.
+        foreach (var check in new[] { "check.json", "standby/check.json" })
+            File.WriteAllText(Served(check), File.ReadAllText(Served(check)).Replace("http://", "https://"));
+        StartMain();
+        Assert.True(RunUntil(() => Shown(Tip) || Count("资源清单下载失败") >= 5, 60f));
+        Assert.False(Shown(Tip));
+        Assert.False(Logged("从远程下载"));
+    }
+
+    [Fact]
     public void FileThatFailsIsListedForRedownloadWhoseButtonStartsAgain()
     {
         const string url = "NetFiles/Share/Configs/SpecialScreenAdapter.json";

@@ -257,9 +257,6 @@ namespace VELNOTIX
                 error.Contains("SSLKeyException") ||
                 error.Contains("SSLPeerUnverifiedException"))
             {
-                forceUseHttp = true;
-                TryReplaceNetPathHttpsToHttp();
-
                 if (manifestErrorCount == 0){
                     //https失败重新尝试一次
                     Startup(m_localPath, affirmDownload);

@@ -149,14 +149,14 @@ namespace VELNOTIX
                 WWWJsonEventArgs e2 = new WWWJsonEventArgs(errorCode, errorMsg, resultJsonData, text);
                 if (callback != null)
                 {
-                    // Exceptions from the user callback are swallowed, so they never escape the
-                    // coroutine and never reach the log.
+                    // Exceptions from the user callback are logged and do not escape the coroutine.
                     try
                     {
                         callback(e2);
                     }
-                    catch
+                    catch (Exception e)
                     {
+                        Debug.LogException(e);
                     }
                 }
             }
