@@ -59,6 +59,14 @@ public class EffectsTests : SceneTest
         Frames(1);
         Assert.Equal((0.6f, 0.3f), (glowMat.GetFloat("_OutterGlow"), distortMat.GetFloat("_DistLayer0")));
         Assert.Same(shown, RenderTexture.active); // the distortion pass ran after the glow pass
+
+        // Without an SDF texture there is nothing to draw, and the active target is left alone.
+        go.SetActive(false);
+        var plain = new GameObject("Plain");
+        plain.AddComponent<MeshRenderer>();
+        plain.AddComponent<MainSpriteOutterGlow>();
+        Frames(1);
+        Assert.Same(shown, RenderTexture.active);
     }
 
     [Fact]

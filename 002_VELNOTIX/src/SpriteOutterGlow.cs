@@ -61,17 +61,16 @@ namespace VELNOTIX
         {
             Init();
             _outterGlowMaterial.SetTexture("_SDFTex", sdfTexture);
-            // With no sdfTexture no render textures are made, and OnWillRenderObject still blits
-            // into null targets.
+            // With no sdfTexture no render textures are made, and OnWillRenderObject draws nothing.
             if (sdfTexture != null)
             {
-                // Old targets are released before new ones replace them so their GPU memory is
-                // freed on each refresh.
+                // Old targets are destroyed before new ones replace them so they are freed on
+                // each refresh.
                 if (_outterGlowTex != null)
-                    _outterGlowTex.Release();
+                    Destroy(_outterGlowTex);
 
                 if (_distortionTex != null)
-                    _distortionTex.Release();
+                    Destroy(_distortionTex);
                 // Both targets match the SDF size, so the two blits map one to one.
                 _outterGlowTex = new RenderTexture(sdfTexture.width, sdfTexture.height, 0, RenderTextureFormat.ARGB32);
                 _distortionTex = new RenderTexture(sdfTexture.width, sdfTexture.height, 0, RenderTextureFormat.ARGB32);
@@ -95,6 +94,9 @@ namespace VELNOTIX
             _outterGlowMaterial.SetColor("_OutterGlowColor", outterGlowColor);
 
 
+            if (_outterGlowTex == null)
+                return;
+
             ResetRt(_outterGlowTex);
             Graphics.Blit(sdfTexture, _outterGlowTex, _outterGlowMaterial);
 
@@ -103,6 +105,15 @@ namespace VELNOTIX
             Graphics.Blit(_outterGlowTex, _distortionTex, _distortionMaterial);
 
            
+        }
+
+        void OnDestroy()
+        {
+            // The materials and render targets made here go with the component.
+            Destroy(_outterGlowMaterial);
+            Destroy(_distortionMaterial);
+            Destroy(_outterGlowTex);
+            Destroy(_distortionTex);
         }
 
         private void ResetRt(RenderTexture rtToClear)
