@@ -53,4 +53,18 @@ public class ARTests : SceneTest
         Assert.False(cameraTransform.gameObject.activeInHierarchy);
         Assert.True(!target);
     }
+
+    [Fact]
+    public void StartARBeforeTheARPrefabHasLoadedGetsTheRenderCamera()
+    {
+        new GameObject("Main Camera").AddComponent<Camera>();
+        VelnoTixSingleton<ResourceManager>.GenerateObject("ResourceManager");
+        VelnoTixSingleton<ARManager>.GenerateObject("ARManager");
+
+        Transform cameraTransform = null;
+        SEMessenger<int, Action<Transform, Transform>, Action, RawImage>.Broadcast("Start_AR", 7, (t, c) => cameraTransform = c, null, null);
+        SEMessenger.Broadcast("Init_AR");
+        Assert.True(RunUntil(() => cameraTransform != null));
+        Assert.Equal("RenderCamera", cameraTransform.name);
+    }
 }

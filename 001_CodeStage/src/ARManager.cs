@@ -73,18 +73,18 @@ public class ARManager : VelnoTixSingleton<ARManager>
             GameObject go = Instantiate(prefabArItem);
             tracker = go.GetComponent<ImageTrackerBehaviour>();
             ImageTargetBehaviour imageTarget = go.GetComponentInChildren<ImageTargetBehaviour>();
-            imageTarget.InitTarget(boatId, initCallback, findCallback, renderCamera.transform);
-            StartCoroutine(StartBuild(image));
+            StartCoroutine(StartBuild(image, () => imageTarget.InitTarget(boatId, initCallback, findCallback, renderCamera.transform)));
         }, false);
     }
 
-    IEnumerator StartBuild(RawImage image)
+    IEnumerator StartBuild(RawImage image, Action initTarget)
     {
 
         while (easyAr == null || !initialized)
         {
             yield return null;
         }
+        initTarget();
         easyAr.SetActive(true);
         Engine.Resume();
         tracker.Bind(device);
