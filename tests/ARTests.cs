@@ -17,6 +17,7 @@ public class ARTests : SceneTest
         VelnoTixSingleton<ResourceManager>.GenerateObject("ResourceManager");
         VelnoTixSingleton<ARManager>.GenerateObject("ARManager");
 
+        SEMessenger.Broadcast("Close_AR"); // nothing to close yet
         SEMessenger.Broadcast("Init_AR");
         Assert.True(RunUntil(() => Logged("Fail to initialize EasyAR!")));
 

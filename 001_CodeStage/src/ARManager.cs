@@ -111,7 +111,8 @@ public class ARManager : VelnoTixSingleton<ARManager>
      */ 
     public void CloseAR()
     {
-        device.Close();
+        if (device != null)
+            device.Close();
         Engine.Pause(); 
 
         if (renderTexture != null)
