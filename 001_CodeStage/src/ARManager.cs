@@ -118,6 +118,7 @@ public class ARManager : VelnoTixSingleton<ARManager>
         if (renderTexture != null)
         {
             renderTexture.Release();
+            Destroy(renderTexture);
         }
 
         if (easyAr != null)
