@@ -49,6 +49,20 @@ public class StartTests : SceneTest
     }
 
     [Fact]
+    public void IPhoneStartAsksForTheIOSResources()
+    {
+        WriteConfig(FreePort());
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        try
+        {
+            StartMain();
+            Assert.True(RunUntil(() => Requests().Length > 0));
+        }
+        finally { Application.platform = RuntimePlatform.LinuxPlayer; }
+        Assert.EndsWith("/ios/check.json", Requests()[0]);
+    }
+
+    [Fact]
     public void LogoShowsMainObjectsAndSignalsCompletionOnce()
     {
         // Each broadcast records what IsGameUILogoComplete answers its listeners.

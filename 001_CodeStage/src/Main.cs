@@ -59,7 +59,7 @@ public class Main : MonoBehaviour
         LanguageProperty language = new LanguageProperty();
         VelnoTixSingleton<VELNOTIX.LanguageManager>.Ins.LoadLanguage_Local(language.GetLanguage());
         VelnoTixSingleton<VELNOTIX.ResourceManager>.GenerateObject("ResourceManager");
-        VELNOTIX.ResourceManager.SetPlatformPath("Android");
+        VELNOTIX.ResourceManager.SetPlatformPath(Application.platform == RuntimePlatform.IPhonePlayer ? "IOS" : "Android");
 		VELNOTIX.NetFilesManager.UpdateNetFilesPath();
 		VelnoTixSingleton<ARManager>.GenerateObject ("ARManager");
         InitReporter();

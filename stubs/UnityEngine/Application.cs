@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: time, application, log, screen and device facts. The paths,
-// the device model and the screen size are set by the Player (or a test), not by a real device.
+// the platform, the device model and the screen size are set by the Player (or a test), not by a real device.
 using System;
 
 namespace UnityEngine
@@ -33,7 +33,7 @@ namespace UnityEngine
 
         public static event LogCallback logMessageReceived;
 
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
         public static string dataPath { get; set; } = "Assets";
         public static string streamingAssetsPath { get; set; } = "Assets/StreamingAssets";
         public static string persistentDataPath { get; set; } = "Persistent";
