@@ -87,6 +87,14 @@ public class StartTests : SceneTest
         Frames(1);
         Assert.False(SEFuncGetter<bool>.GetValue("IsGameUILogoComplete"));
 
+        // A download-over message ends a running logo at once, and only once.
+        logo = Object.Instantiate(Resources.Load<GameObject>("UI/UIInitialize"));
+        Frames(100);
+        SEMessenger.Broadcast("isDownloadOver");
+        Frames(200);
+        Assert.Equal(new[] { true, true }, done);
+        Object.Destroy(logo);
+
         // Without a logo both steps run as the object wakes.
         var root = new GameObject("UIInitialize");
         root.SetActive(false);
@@ -96,7 +104,7 @@ public class StartTests : SceneTest
         root.AddComponent<UILogo>().theGOS = new[] { null, main };
         root.SetActive(true);
         Assert.True(main.activeSelf);
-        Assert.Equal(new[] { true, true }, done);
+        Assert.Equal(new[] { true, true, true }, done);
         Assert.True(SEFuncGetter<bool>.GetValue("IsGameUILogoComplete"));
     }
 

@@ -75,6 +75,10 @@ public class UILogo : MonoBehaviour
 
     void OnUILogoAllTweenComplete()
     {
+        if (isUILogoAllTweenComplete)
+        {
+            return;
+        }
         isUILogoAllTweenComplete = true;
         Debug.Log(" OnUILogoAllTweenComplete 是否授权 >>>>> " + isPermComplete);
         if (isPermComplete)
@@ -105,6 +109,10 @@ public class UILogo : MonoBehaviour
 
     void OnUILogoFirstTweenComplete()
     {
+        if (isUILogoFirstTweenComplete)
+        {
+            return;
+        }
         isUILogoFirstTweenComplete = true;
 
         if (isPermComplete)
@@ -193,8 +201,7 @@ public class UILogo : MonoBehaviour
     /// <param name="result"></param>
     void GetPermCallBack(string result)
     {
-        // On success both logo steps run again, so ShowMain and the completion broadcast can
-        // happen a second time.
+        // On success both logo steps run; a step that has already run does nothing again.
         if (result == "success")
         {
             Debug.Log("申请权限 成功");
