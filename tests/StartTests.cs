@@ -95,6 +95,14 @@ public class StartTests : SceneTest
         Assert.Equal(new[] { true, true }, done);
         Object.Destroy(logo);
 
+        // A logo removed before it completes hears no more messages.
+        logo = Object.Instantiate(Resources.Load<GameObject>("UI/UIInitialize"));
+        Frames(10);
+        Object.Destroy(logo);
+        Frames(1);
+        SEMessenger.Broadcast("isDownloadOver");
+        Assert.Equal(new[] { true, true }, done);
+
         // Without a logo both steps run as the object wakes.
         var root = new GameObject("UIInitialize");
         root.SetActive(false);

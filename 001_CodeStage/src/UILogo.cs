@@ -281,4 +281,10 @@ public class UILogo : MonoBehaviour
         //android android的google play 下载OBB
         SEMessenger.AddListener("isDownloadOver", DownlocaObbOver);
     }
+
+    void OnDisable()
+    {
+        SEMessenger<int>.RemoveListener("isPermissionComplete", PermissionComplete);
+        SEMessenger.RemoveListener("isDownloadOver", DownlocaObbOver);
+    }
 }
