@@ -270,7 +270,7 @@ public class UILogo : MonoBehaviour
 
     void DownlocaObbOver()
     {
-        isDownloadObb = false;
+        isDownloadObb = true;
         OnUILogoFirstTweenComplete();
         OnUILogoAllTweenComplete();
     }
