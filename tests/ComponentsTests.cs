@@ -84,8 +84,9 @@ public class ComponentsTests : SceneTest
     public void HSVContralSetsEachColourTypesValuesOnTheImageMaterialAtEnable()
     {
         var go = new GameObject("Icon");
-        var mat = go.AddComponent<Image>().material = new Material(Shader.Find("UI/HSV"));
+        var shared = go.AddComponent<Image>().material = new Material(Shader.Find("UI/HSV"));
         var hsv = go.AddComponent<HSVContral>();
+        var mat = go.GetComponent<Image>().material;
         foreach (var (type, h, s, v) in new[] { (HSVColorType.Blue, 212f, 1f, 1.58f), (HSVColorType.Violet, 269f, 1f, 1.58f),
             (HSVColorType.green, 97f, 2.22f, 1f), (HSVColorType.Red, 0f, 1f, 1f) })
         {
@@ -95,6 +96,14 @@ public class ComponentsTests : SceneTest
             Frames(1);
             Assert.Equal((h, s, v), (mat.GetFloat("_Hue"), mat.GetFloat("_Saturation"), mat.GetFloat("_Value")));
         }
+
+        // Another image with the same material keeps its own colour type apart.
+        var other = new GameObject("Badge");
+        other.SetActive(false);
+        other.AddComponent<Image>().material = shared;
+        other.AddComponent<HSVContral>().ColorType = HSVColorType.Blue;
+        other.SetActive(true);
+        Assert.Equal((0f, 212f), (go.GetComponent<Image>().material.GetFloat("_Hue"), other.GetComponent<Image>().material.GetFloat("_Hue")));
     }
 
     [Fact]

@@ -11,9 +11,9 @@ public class HSVContral : MonoBehaviour
     {
         if (mat == null)
         {
-            // Reading Image.material returns the shared material unless one was assigned, so these
-            // settings may reach every image using it.
-            mat = GetComponent<Image>().material;
+            // The image gets its own copy of its material, so these settings reach no other image.
+            Image image = GetComponent<Image>();
+            mat = image.material = new Material(image.material);
         }
         // Applied on each enable, so a ColorType changed in the Inspector shows the next time the
         // object is enabled.

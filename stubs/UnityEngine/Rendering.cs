@@ -59,6 +59,7 @@ namespace UnityEngine
         readonly Dictionary<string, float> m_Values = new Dictionary<string, float>();
 
         public Material(Shader shader) { name = shader ? shader.name : ""; }
+        public Material(Material source) { name = source.name; m_Values = new Dictionary<string, float>(source.m_Values); }
 
         public void SetFloat(string name, float value) { m_Values[name] = value; }
         public float GetFloat(string name) { return m_Values.TryGetValue(name, out var v) ? v : 0f; }
