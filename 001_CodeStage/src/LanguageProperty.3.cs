@@ -235,7 +235,7 @@ public partial class LanguageProperty
         AddLanguageProperty("GuideTrigger_5002_0", "指挥官是第一次使用建造功能吗", "建造機能を使って仲間を増やしましょうか", "지휘관님 건조 기능을 처음 사용하시나요?", "司令官是第一次使用建造功能嗎");
         // Steps 5003, 5005 and 5006 each get their own trigger key. They are not indexes of one
         // step, so their numbers follow the trigger ids and not a running count.
-        AddLanguageProperty("GuideTrigger_5003_0", "建造分为3种", "建造は3種類あります", "건조는 총 4가지로 나뉩니다.", "建造分為3種");
+        AddLanguageProperty("GuideTrigger_5003_0", "建造分为3种", "建造は3種類あります", "건조는 총 3가지로 나뉩니다.", "建造分為3種");
         AddLanguageProperty("GuideTrigger_5003_1", "这次试试普通建造吧", "今回は普通建造を試してみましょう！", "보통건조를 시도해 보세요.", "這次試試普通建造吧");
         AddLanguageProperty("GuideTrigger_5003_2", "开始后可以看到建造需要的时间", "こちらは今回の建造に必要な時間です", "시작 후 건조 소모 시간을 확인할 수 있어요.", "開始後可以看到建造需要的時間");
         // Step 5005 has only index 0 and stands as its own trigger.
