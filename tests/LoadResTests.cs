@@ -80,7 +80,7 @@ public class LoadResTests : SceneTest
         Assert.Equal(L("UIVELNOTIX_Uncompress_Packet") + " 100%", progress.text);
 
         ui.SetUILoadResUIType((int)RES_UPATE_UI_TYPE.READ_RES);
-        Assert.Equal("", Shown(ui));
+        Assert.Equal(("Progress", L("UIVELNOTIX_Delete_Legacy_Resouce")), (Shown(ui), progress.text));
     }
 
     [Fact]

@@ -447,11 +447,9 @@ public class UILoadRes : MonoBehaviour
                 SetCheckResActive(false);
                 break;
             case UIType.DeleteLegacyRes:
-                GameObject_Progress.SetActive(false);
+                GameObject_Progress.SetActive(true);
                 GameObject_AsesetsLoad.SetActive(false);
                 GameObject_UpdateVersion.SetActive(false);
-                // The text is set while its parent panel is hidden, so it only shows once a later
-                // view enables the progress panel again.
                 Text_Progress.text = VelnoTixSingleton<LanguageManager>.Ins.GetString("UIVELNOTIX_Delete_Legacy_Resouce");
                 SetCheckResActive(false);
                 break;
