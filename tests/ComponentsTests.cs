@@ -110,8 +110,9 @@ public class ComponentsTests : SceneTest
     public void SetGrayAnimaWritesGraySwitchEachFrameWhileBegun()
     {
         var go = new GameObject("Gray");
-        var mat = go.AddComponent<Image>().material = new Material(Shader.Find("UI/Gray"));
+        var shared = go.AddComponent<Image>().material = new Material(Shader.Find("UI/Gray"));
         var gray = go.AddComponent<SetGrayAnima>();
+        var mat = go.GetComponent<Image>().material;
         gray.MatSetFloat = 0.5f;
         Frames(1);
         Assert.Equal(0.5f, mat.GetFloat("_GraySwitch"));
@@ -122,6 +123,7 @@ public class ComponentsTests : SceneTest
         gray.MatSetFloat = 0.1f;
         Frames(1);
         Assert.Equal(0.8f, mat.GetFloat("_GraySwitch"));
+        Assert.Equal(0f, shared.GetFloat("_GraySwitch")); // another image with that material stays as it was
     }
 
     [Fact]

@@ -9,7 +9,12 @@ public class SetGrayAnima : MonoBehaviour {
     public float MatSetFloat;
     void OnEnable()
     {
-        mat = gameObject.GetComponent<Image>().material;
+        if (mat == null)
+        {
+            // The image gets its own copy of its material, so the grey switch reaches no other image.
+            Image image = gameObject.GetComponent<Image>();
+            mat = image.material = new Material(image.material);
+        }
     }
 
     // Update is called once per frame
