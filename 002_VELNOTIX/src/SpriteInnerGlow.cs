@@ -44,9 +44,9 @@ namespace VELNOTIX
             material.SetTexture("_SDFTex", sdfTexture);
             if (sdfTexture != null)
             {
-                // The old target is released before the new one replaces it.
+                // The old target is destroyed before the new one replaces it.
                 if (_innerGlowTex != null)
-                    _innerGlowTex.Release();
+                    Destroy(_innerGlowTex);
 
                 // Same size as the SDF, so the blit maps one to one.
                 _innerGlowTex = new RenderTexture(sdfTexture.width, sdfTexture.height, 0, RenderTextureFormat.ARGB32);
@@ -67,6 +67,13 @@ namespace VELNOTIX
             RenderTexture.active = _innerGlowTex;
             GL.Clear(true, true, Color.clear);
             Graphics.Blit(sdfTexture, _innerGlowTex, material);
+        }
+
+        void OnDestroy()
+        {
+            // The material and render target made here go with the component.
+            Destroy(material);
+            Destroy(_innerGlowTex);
         }
     }
 }
