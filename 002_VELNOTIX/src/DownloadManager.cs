@@ -73,7 +73,6 @@ namespace VELNOTIX
         private SEManifest oldManifest;
 
         private int manifestErrorCount = 0;
-        private bool forceUseHttp = false;
 
         public static string GetConfigResUrl(bool isStandby)
         {
@@ -146,7 +145,6 @@ namespace VELNOTIX
                     Debug.Log("check res success :" + args.Text);
                     m_netPath = VelnoTixSingleton<ServerManager>.Ins.UpgradeUri;
                     m_netFilesPath = VelnoTixSingleton<ServerManager>.Ins.NetFilesUri;
-                    TryReplaceNetPathHttpsToHttp();
                     StartCoroutine(DownloadManifest(affirmDownload));
                 }   
                 else{
@@ -201,20 +199,6 @@ namespace VELNOTIX
         public SEManifest GetLZCManifest()
         {
             return newManifest;
-        }
-
-        private void TryReplaceNetPathHttpsToHttp()
-        {
-            if (forceUseHttp)
-            {
-                if (m_netPath != null){
-                    m_netPath = m_netPath.Replace("https://", "http://");
-                }
-
-                if (m_netFilesPath != null){
-                    m_netFilesPath = m_netFilesPath.Replace("https://", "http://");
-                }
-            }
         }
 
         private IEnumerator CheckStreamAssetsManifest(string streamPath, string checkKey)
