@@ -32,10 +32,10 @@ public class Main : MonoBehaviour
 
     void LoadUIInitialize()
     {
-        GameObject perfab = Resources.Load<GameObject>("UI/UIInitialize");
-        if (perfab)
+        GameObject prefab = Resources.Load<GameObject>("UI/UIInitialize");
+        if (prefab)
         {
-            m_uiInitialize = Instantiate(perfab);
+            m_uiInitialize = Instantiate(prefab);
         }
         else
         {
@@ -106,31 +106,31 @@ public class Main : MonoBehaviour
         }
     }
 
-    void FileProgress(float progress, VELNOTIX.ResInfo ri)
+    void FileProgress(float progress, VELNOTIX.ResInfo resInfo)
     {
         UILoadRes uiLoadRes = UILoadRes.Ins;
         if (uiLoadRes)
         {
-            uiLoadRes.ShowUI(ri.Name,ri.Name, progress);
+            uiLoadRes.ShowUI(resInfo.Name,resInfo.Name, progress);
         }
 
     }
 
-    void ResProgress(int fcurCou, int fMaxCou, float speed)
+    void ResProgress(int downloadedBytes, int totalBytes, float speed)
     {
         UILoadRes uiLoadRes = UILoadRes.Ins;
         if (uiLoadRes)
         {
-            uiLoadRes.SetTotalProgress(fcurCou, fMaxCou, speed);
+            uiLoadRes.SetTotalProgress(downloadedBytes, totalBytes, speed);
         }
     }
 
-    void SetUIResLoadUIType(int theUIType,Action callBack,string strNum)
+    void SetUIResLoadUIType(int theUIType,Action callBack,string sizeMB)
     {
         UILoadRes uiLoadRes = UILoadRes.Ins;
         if (uiLoadRes)
         {
-            uiLoadRes.SetUILoadResUIType(theUIType, callBack, strNum);
+            uiLoadRes.SetUILoadResUIType(theUIType, callBack, sizeMB);
         }
     }
 
@@ -186,10 +186,10 @@ public class Main : MonoBehaviour
 		return pluginInfoToAssemblyDic;
 	}
 
-	private Assembly LoadModulePlugin_Rel(string resPath, string mName, string mVersion, bool isObject)
+	private Assembly LoadModulePlugin_Rel(string resPath, string moduleName, string moduleVersion, bool isObject)
 	{
-		Debug.Log("加载网络模块:[" + resPath + "][" + mName + "]");
-		TextAsset asset = VELNOTIX.ResourceManager.LoadAssetObject<TextAsset>(resPath, mName);
+		Debug.Log("加载网络模块:[" + resPath + "][" + moduleName + "]");
+		TextAsset asset = VELNOTIX.ResourceManager.LoadAssetObject<TextAsset>(resPath, moduleName);
 
 		if (asset == null)
 		{
@@ -201,17 +201,17 @@ public class Main : MonoBehaviour
 		bool result = VELNOTIX.CryptoUtils.DecryptData(ref data);
 		if (result)
         {
-            Debug.LogFormat("模块{0}解密成功", mName);
+            Debug.LogFormat("模块{0}解密成功", moduleName);
         }
         else
         {
-            Debug.LogErrorFormat("模块{0}解密失败", mName);
+            Debug.LogErrorFormat("模块{0}解密失败", moduleName);
             return null;
         }
         Assembly assembly = Assembly.Load(data);
         if (assembly == null)
         {
-            Debug.LogError("模块反射加载失败：" + mName);
+            Debug.LogError("模块反射加载失败：" + moduleName);
             return null;
         }
 

@@ -248,12 +248,12 @@ public class UILoadRes : MonoBehaviour
     /// <summary>
     /// 设置资源下载或者解压的进度
     /// </summary>
-    public void SetTotalProgress(int fcurCou, int fMaxCou,float speed)
+    public void SetTotalProgress(int downloadedBytes, int totalBytes,float speed)
     {
         // Converts counts to a 0..1 fraction. With 3 of 12 it gives 0.25, so the bar is at a
         // quarter and the text shows 25. A positive count over a zero maximum gives infinity,
         // which Clamp01 turns into 1.
-        float progress = Mathf.Clamp01(fcurCou / (float)fMaxCou);
+        float progress = Mathf.Clamp01(downloadedBytes / (float)totalBytes);
         Slider_Progress.value = progress;
 
         int percent = Mathf.Clamp(Mathf.RoundToInt(progress * 100),0,100);
@@ -396,7 +396,7 @@ public class UILoadRes : MonoBehaviour
     /// Hide the three panels first, then each case turns on only what its view needs. The check
     /// spinner is hidden in every view except CheckRes.
     /// </summary>
-    public void SetUILoadResUIType(int theUIType, Action callBack = null, string str1 = "")
+    public void SetUILoadResUIType(int theUIType, Action callBack = null, string sizeMB = "")
     {
         // The int is cast without a range check, so a value outside the enum falls to the default
         // case with all panels hidden.
@@ -418,9 +418,9 @@ public class UILoadRes : MonoBehaviour
                 break;
             case UIType.NewFileTip:
                 AsesetsLoadCallBack = callBack;
-                // str1 is shown as a size in megabytes, e.g. "12.5" is displayed as 12.5M in red,
+                // sizeMB is shown as a size in megabytes, e.g. "12.5" is displayed as 12.5M in red,
                 // followed by the localized size text.
-                Text_AsesetsLoad.text = "<color=#FF2526>" + str1 + "M</color>" +
+                Text_AsesetsLoad.text = "<color=#FF2526>" + sizeMB + "M</color>" +
                     VelnoTixSingleton<LanguageManager>.Ins.GetString("UIVELNOTIX_Update_Size");
 
                 Text_Notify.text = VelnoTixSingleton<LanguageManager>.Ins.GetString("UIVELNOTIX_Need_Action_Flow");
