@@ -40,7 +40,7 @@ public class ARManager : VelnoTixSingleton<ARManager>
         arTargetName = "arTarget";
         ResourceManager.LoadAssetObjectAsync<GameObject>("UI/UIAR_main", null, (prefabARmain) =>
         {
-            easyAr = Instantiate(prefabARmain, Vector3.zero, Quaternion.identity) as GameObject;
+            easyAr = Instantiate(prefabARmain, Vector3.zero, Quaternion.identity);
             device = easyAr.transform.FindChild("CameraDevice").GetComponent<CameraDeviceBehaviour>();
             device.CaptureWhenStart = false;
             camerabase = easyAr.transform.FindChild("ARCamera").GetComponent<ARCameraBaseBehaviour>();

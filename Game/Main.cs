@@ -15,7 +15,7 @@ public class Main : MonoBehaviour
 		DontDestroyOnLoad (this.gameObject);
         VelnoTixSingleton<AF.AppsFlyerManager>.GenerateObject("AppsFlyerTrackerCallbacks");
         LoadUIInitialize();
-        Screen.sleepTimeout = -1;// SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         StartCoroutine(VELNOTIX.SESingleton<VELNOTIX.ConfigManager>.Ins.LoadConfigFile("Config.txt", OnConfigLoadFinish));
 
         Application.targetFrameRate = -1;
@@ -74,7 +74,7 @@ public class Main : MonoBehaviour
             GameObject prefab = Resources.Load<GameObject>("Prefabs/Reporter");
             if (prefab)
             {
-                GameObject go = (GameObject)Instantiate(prefab);
+                GameObject go = Instantiate(prefab);
                 go.name = prefab.name;
             }
         }
@@ -198,8 +198,7 @@ public class Main : MonoBehaviour
 		}
 
 		byte[] data = asset.bytes;
-		bool result = VELNOTIX.CryptoUtils.DecryptData(ref data);
-		if (result)
+		if (VELNOTIX.CryptoUtils.DecryptData(ref data))
         {
             Debug.LogFormat("模块{0}解密成功", moduleName);
         }

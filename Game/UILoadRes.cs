@@ -205,7 +205,7 @@ public class UILoadRes : MonoBehaviour
             GameObject goPrefab = ResourceManager.LoadAssetObject<GameObject>("UI/UILoadRes", false);
             if (goPrefab)
             {
-                go = UnityEngine.Object.Instantiate(goPrefab) as GameObject;
+                go = UnityEngine.Object.Instantiate(goPrefab);
                 ins = go.AddComponent<UILoadRes>();
             }
             else
@@ -369,7 +369,7 @@ public class UILoadRes : MonoBehaviour
         SEMessenger<float, ResInfo>.AddListener(DownloadManager.OnUpdateFixGame, OnUpdateFixGame);
 
         // Each time the screen is enabled it starts again in the resource check view.
-        SetUILoadResUIType(0);
+        SetUILoadResUIType((int)UIType.CheckRes);
     }
 
     void OnDisable()
