@@ -154,7 +154,7 @@ namespace VELNOTIX
                     }
                     ShowIndexError(affirmDownload);
                 }
-            }, url, 10.0f);
+            }, url, ServerManager.DefaultTimeOut);
         }
 
         private void ShowIndexError(bool affirmDownload){
@@ -210,11 +210,11 @@ namespace VELNOTIX
 
                 if (mwww.error == null) {
                     Debug.Log("StreamAssets中存在本地:" + manifestPath);
-                    var msemanifest = new SEManifest();
-                    if (msemanifest.LoadFromBytes(mwww.bytes, false)){
-                        if (msemanifest.resMap.ContainsKey(checkKey) && oldManifest.resMap.ContainsKey(checkKey)){
+                    var streamManifest = new SEManifest();
+                    if (streamManifest.LoadFromBytes(mwww.bytes, false)){
+                        if (streamManifest.resMap.ContainsKey(checkKey) && oldManifest.resMap.ContainsKey(checkKey)){
                             ResInfo oldResInfo = oldManifest.resMap[checkKey];
-                            ResInfo assetResInfo = msemanifest.resMap[checkKey];
+                            ResInfo assetResInfo = streamManifest.resMap[checkKey];
                             if (oldResInfo.Size < assetResInfo.Size){
                                 m_downloadFromLocal = true;
                             }
@@ -652,11 +652,11 @@ namespace VELNOTIX
                 
             }else{
                 //重新检查大小
-                var challengeAssetVersion = newManifest.GetResInfo(AssetsVersionKey);
-                var challengeNetfilesVersion = newManifest.GetResInfo(NetFilesVersionKey);
-                if ((challengeAssetVersion != null || (EnableNetFiles && challengeNetfilesVersion != null)) && 
-                    ((challengeAssetVersion != null && challengeAssetVersion.Size > oldAssetsVersionResInfo.Size) || 
-                    (challengeNetfilesVersion != null && oldNetFilesVersionResInfo != null && challengeNetfilesVersion.Size > oldNetFilesVersionResInfo.Size ))){
+                var newAssetsVersionResInfo = newManifest.GetResInfo(AssetsVersionKey);
+                var newNetFilesVersionResInfo = newManifest.GetResInfo(NetFilesVersionKey);
+                if ((newAssetsVersionResInfo != null || (EnableNetFiles && newNetFilesVersionResInfo != null)) && 
+                    ((newAssetsVersionResInfo != null && newAssetsVersionResInfo.Size > oldAssetsVersionResInfo.Size) || 
+                    (newNetFilesVersionResInfo != null && oldNetFilesVersionResInfo != null && newNetFilesVersionResInfo.Size > oldNetFilesVersionResInfo.Size ))){
 
                     if (!VelnoTixSingleton<ServerManager>.Ins.IsAuditBuilding || m_downloadFromLocal){
                         CheckFileDirOrCreate(m_localManifestPath);
@@ -671,8 +671,8 @@ namespace VELNOTIX
                     UpdateVersionByResInfo(oldNetFilesVersionResInfo);
                 }
                 else{
-                    UpdateVersionByResInfo(challengeAssetVersion);
-                    UpdateVersionByResInfo(challengeNetfilesVersion);
+                    UpdateVersionByResInfo(newAssetsVersionResInfo);
+                    UpdateVersionByResInfo(newNetFilesVersionResInfo);
                 }
             }
 
@@ -687,8 +687,8 @@ namespace VELNOTIX
             else
             {
                 if (m_errorResList.Count > 0){
-                    string str = VelnoTixSingleton<LanguageManager>.Ins.GetString("UIVELNOTIX_Resouce_ReDownload", m_errorResList[0], m_errorResList.Count);
-                    CallSystemNotify(str, null, VelnoTixSingleton<LanguageManager>.Ins.GetString("UIVELNOTIX_Download"), OnReDownloadConfirm);
+                    string content = VelnoTixSingleton<LanguageManager>.Ins.GetString("UIVELNOTIX_Resouce_ReDownload", m_errorResList[0], m_errorResList.Count);
+                    CallSystemNotify(content, null, VelnoTixSingleton<LanguageManager>.Ins.GetString("UIVELNOTIX_Download"), OnReDownloadConfirm);
                 }else{
                     if (finishCallback != null)
                     {
@@ -789,14 +789,14 @@ namespace VELNOTIX
 
         private void HandleLocalDownloadNoExistRes(ResInfo ri, FileStream fs, string localPath)
         {
-            ResInfo oldpInfo;
-            oldManifest.resMap.TryGetValue(ri.URL, out oldpInfo);
+            ResInfo oldInfo;
+            oldManifest.resMap.TryGetValue(ri.URL, out oldInfo);
 
-            if (oldpInfo != null && File.Exists(localPath))
+            if (oldInfo != null && File.Exists(localPath))
             {
                 Debug.Log("Stream不存在,Local存在后将Local写入Manifest:" + ri.URL);
-                ri.MD5 = oldpInfo.MD5;
-                ri.Size = oldpInfo.Size;
+                ri.MD5 = oldInfo.MD5;
+                ri.Size = oldInfo.Size;
                 WriteResInfoToFile(ri, fs);
             }
             else
