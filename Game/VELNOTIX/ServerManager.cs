@@ -99,15 +99,14 @@ namespace VELNOTIX
                         try
                         {
                             text = www.text;
-                            JSONNode resultObj = JSON.Parse(text);
-                            resultJsonData = resultObj;
+                            resultJsonData = JSON.Parse(text);
 
                             // internalParseResult runs inside the try. An exception it throws is
                             // reported as ParseError, and it is then called again with null, which
                             // resets the resource info.
                             if (internalParseResult != null)
                             {
-                                internalParseResult(resultObj);
+                                internalParseResult(resultJsonData);
                             }
 
                         }
@@ -146,13 +145,13 @@ namespace VELNOTIX
                     }
                 }
 
-                WWWJsonEventArgs e2 = new WWWJsonEventArgs(errorCode, errorMsg, resultJsonData, text);
+                WWWJsonEventArgs args = new WWWJsonEventArgs(errorCode, errorMsg, resultJsonData, text);
                 if (callback != null)
                 {
                     // Exceptions from the user callback are logged and do not escape the coroutine.
                     try
                     {
-                        callback(e2);
+                        callback(args);
                     }
                     catch (Exception e)
                     {
@@ -587,20 +586,19 @@ namespace VELNOTIX
             }
             if (paramsDic != null && paramsDic.Count > 0)
             {
-                bool _firstOne = false;
+                bool wroteFirst = false;
                 foreach (var kv in paramsDic)
                 {
-					// The name is misleading: the flag becomes true after the first pair, so '?'
-					// is written once and '&' is written before every later pair. Keys and values
-					// are not URL-encoded.
-					if (_firstOne)
+					// The flag becomes true after the first pair, so '?' is written once and '&' is
+					// written before every later pair. Keys and values are not URL-encoded.
+					if (wroteFirst)
                     {
                         sb.Append('&');
                     }
                     else
                     {
 						sb.Append('?');
-                        _firstOne = true;
+                        wroteFirst = true;
                     }
                     sb.AppendFormat("{0}={1}", kv.Key, kv.Value);
                 }
@@ -623,12 +621,12 @@ namespace VELNOTIX
             byte[] postData = null;
             if (paramsDic != null && paramsDic.Count > 0)
             {
-                JSONObject _jsonO = new JSONObject();
+                JSONObject jsonBody = new JSONObject();
                 foreach (var kv in paramsDic)
                 {
-                    _jsonO[kv.Key] = kv.Value;
+                    jsonBody[kv.Key] = kv.Value;
                 }
-                postData = System.Text.Encoding.UTF8.GetBytes(_jsonO.ToString());
+                postData = System.Text.Encoding.UTF8.GetBytes(jsonBody.ToString());
             }
             return StartCoroutine(BeginWWWRequest(callback, null, url, timeout, null, containsClientVersion, postData));
         }
