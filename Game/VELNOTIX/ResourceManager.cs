@@ -557,20 +557,20 @@ public class ResourceManager : VelnoTixSingleton<ResourceManager>
             }
         }
 
-        public static T LoadAssetObject<T>(string assetbundlePath, string assetbundleName, bool keepInMemory = false) where T : UnityEngine.Object
+        public static T LoadAssetObject<T>(string assetbundlePath, string assetName, bool keepInMemory = false) where T : UnityEngine.Object
         {
-            if (VelnoTixSingleton<ResourceManager>.Ins != null && assetbundlePath != null && assetbundleName != null)
+            if (VelnoTixSingleton<ResourceManager>.Ins != null && assetbundlePath != null && assetName != null)
             {
-                return VelnoTixSingleton<ResourceManager>.Ins._LoadAssetObject(typeof(T), assetbundlePath.ToLower() + ".ab", assetbundleName.ToLower(), keepInMemory) as T;
+                return VelnoTixSingleton<ResourceManager>.Ins._LoadAssetObject(typeof(T), assetbundlePath.ToLower() + ".ab", assetName.ToLower(), keepInMemory) as T;
             }
             return null;
         }
 
-        public static UnityEngine.Object LoadAssetObject(Type assetType, string assetbundlePath, string assetbundleName, bool keepInMemory = false)
+        public static UnityEngine.Object LoadAssetObject(Type assetType, string assetbundlePath, string assetName, bool keepInMemory = false)
         {
-            if (VelnoTixSingleton<ResourceManager>.Ins != null && assetbundlePath != null && assetbundleName != null)
+            if (VelnoTixSingleton<ResourceManager>.Ins != null && assetbundlePath != null && assetName != null)
             {
-                return VelnoTixSingleton<ResourceManager>.Ins._LoadAssetObject(assetType, assetbundlePath.ToLower() + ".ab", assetbundleName.ToLower(), keepInMemory);
+                return VelnoTixSingleton<ResourceManager>.Ins._LoadAssetObject(assetType, assetbundlePath.ToLower() + ".ab", assetName.ToLower(), keepInMemory);
             }
             return null;
         }
@@ -609,29 +609,29 @@ public class ResourceManager : VelnoTixSingleton<ResourceManager>
             }
         }
 
-        public static void LoadAssetObjectAsync<T>(string assetbundlePath, string assetbundleName, Action<float> progress, Action<T> completed, bool keepInMemory = false) where T : UnityEngine.Object
+        public static void LoadAssetObjectAsync<T>(string assetbundlePath, string assetName, Action<float> progress, Action<T> completed, bool keepInMemory = false) where T : UnityEngine.Object
         {
-            if (VelnoTixSingleton<ResourceManager>.Ins != null && assetbundlePath != null && assetbundleName != null)
+            if (VelnoTixSingleton<ResourceManager>.Ins != null && assetbundlePath != null && assetName != null)
             {
-                VelnoTixSingleton<ResourceManager>.Ins._LoadAssetObjectAsync<T>(assetbundlePath.ToLower() + ".ab", assetbundleName.ToLower(), progress, completed, keepInMemory);
+                VelnoTixSingleton<ResourceManager>.Ins._LoadAssetObjectAsync<T>(assetbundlePath.ToLower() + ".ab", assetName.ToLower(), progress, completed, keepInMemory);
             }
         }
 
-        public static void LoadAssetObjectAsync(Type assetType, string assetbundlePath, string assetbundleName, Action<float> progress, Action<UnityEngine.Object> completed, bool keepInMemory = false)
+        public static void LoadAssetObjectAsync(Type assetType, string assetbundlePath, string assetName, Action<float> progress, Action<UnityEngine.Object> completed, bool keepInMemory = false)
         {
-            if (VelnoTixSingleton<ResourceManager>.Ins != null && assetbundlePath != null && assetbundleName != null)
+            if (VelnoTixSingleton<ResourceManager>.Ins != null && assetbundlePath != null && assetName != null)
             {
-                VelnoTixSingleton<ResourceManager>.Ins._LoadAssetObjectAsync(assetType, assetbundlePath.ToLower() + ".ab", assetbundleName.ToLower(), progress, completed, keepInMemory);
+                VelnoTixSingleton<ResourceManager>.Ins._LoadAssetObjectAsync(assetType, assetbundlePath.ToLower() + ".ab", assetName.ToLower(), progress, completed, keepInMemory);
             }
         }
 
-        public static void UnloadAssetObject(string assetbundlePath, string assetbunldeName)
+        public static void UnloadAssetObject(string assetbundlePath, string assetName)
         {
             if (VelnoTixSingleton<ResourceManager>.Ins != null)
             {
                 // Unlike the loaders, the unload wrappers have no null check, so a null name
                 // throws at ToLower.
-                VelnoTixSingleton<ResourceManager>.Ins._UnloadAssetObject(assetbundlePath.ToLower() + ".ab", assetbunldeName.ToLower());
+                VelnoTixSingleton<ResourceManager>.Ins._UnloadAssetObject(assetbundlePath.ToLower() + ".ab", assetName.ToLower());
             }
         }
 
