@@ -200,12 +200,12 @@ namespace VELNOTIX
                 yield break;
             }
 
-            AssetBundleCreateRequest ret = AssetBundle.LoadFromFileAsync(path);
+            AssetBundleCreateRequest request = AssetBundle.LoadFromFileAsync(path);
 
-            yield return ret;
+            yield return request;
 
             // A bundle that does not load ends the request as a missing file does.
-            if (ret.assetBundle == null)
+            if (request.assetBundle == null)
             {
                 Debug.LogError(" Load AssetBundle error:" + assetbundlePath);
                 asyncLoadQueue.Remove(assetbundlePath);
@@ -214,12 +214,12 @@ namespace VELNOTIX
                 yield break;
             }
 
-            if (!ret.isDone)
+            if (!request.isDone)
             {
                 yield break;
             }
 
-            AssetBundle assetbundle = ret.assetBundle;
+            AssetBundle assetbundle = request.assetBundle;
 
             int needLoad = 0;
 

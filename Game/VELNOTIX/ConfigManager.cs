@@ -36,9 +36,9 @@ namespace VELNOTIX
         {
             get
             {
-                int num;
-                int.TryParse(scriptVersion, out num);
-                return num;
+                int version;
+                int.TryParse(scriptVersion, out version);
+                return version;
             }
         }
 

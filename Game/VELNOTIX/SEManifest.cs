@@ -26,17 +26,17 @@ namespace VELNOTIX
         {
             // One line holds tab-separated fields in the order name, URL, MD5, size. Extra fields
             // are ignored.
-            string[] keyValue = data.Split(new char[] { '\t' });
-            if (keyValue.Length < 4)
+            string[] fields = data.Split(new char[] { '\t' });
+            if (fields.Length < 4)
             {
                 return false;
             }
 
-            Name = keyValue[0];
-            URL = keyValue[1];
-            MD5 = keyValue[2];
+            Name = fields[0];
+            URL = fields[1];
+            MD5 = fields[2];
             // A size that is not a number makes the line malformed.
-            if (!int.TryParse(keyValue[3], out Size))
+            if (!int.TryParse(fields[3], out Size))
             {
                 return false;
             }
@@ -60,32 +60,32 @@ namespace VELNOTIX
             {
                 return false;
             }
-            bool flag = true;
+            bool allParsed = true;
             // The data may be GZip compressed, and it is checked by its header before decoding.
             if (ZipUtils.IsGZipHeadFormat(data))
             {
                 data = ZipUtils.UnGZip(data);
             }
-            string AllString = System.Text.Encoding.UTF8.GetString(data);
+            string text = System.Text.Encoding.UTF8.GetString(data);
             // Removing "\n" and splitting on '\r' accepts both CRLF and CR-only line endings. A
             // file with LF-only endings collapses into a single record.
-            AllString = AllString.Replace("\n", string.Empty);
-            string[] keyValueLine = AllString.Split('\r');
-            for (int i = 0; i < keyValueLine.Length; i++)
+            text = text.Replace("\n", string.Empty);
+            string[] lines = text.Split('\r');
+            for (int i = 0; i < lines.Length; i++)
             {
-                if (keyValueLine[i] != string.Empty)
+                if (lines[i] != string.Empty)
                 {
                     ResInfo resinfo = new ResInfo(isNetFile);
                     // A malformed line makes the whole result false. One with fewer than four
                     // fields has no URL and is not stored.
-                    flag &= resinfo.LoadFromStr(keyValueLine[i]);
+                    allParsed &= resinfo.LoadFromStr(lines[i]);
 
                     // Entries are keyed by URL, not by Name, and a duplicate URL overwrites the
                     // earlier entry.
                     if (resinfo.URL != null) resMap[resinfo.URL] = resinfo;
                 }
             }
-            return flag;
+            return allParsed;
         }
 
         public bool LoadFromFile(string path, bool isNetFile = false)
