@@ -9,9 +9,9 @@ namespace VELNOTIX
     public class AssetObject
     {
         /// <summary>
-        /// Full asset address; the part after "@" is the asset name, as in the example.
+        /// Full asset address; the part after "#" is the asset name, as in the example.
         /// </summary>
-        public string assetUri;                   // eg:/filePath/Resources/aaa/bbb@ccc
+        public string assetUri;                   // eg:/filePath/Resources/aaa/bbb#ccc
         public string assetName;                  // eg:ccc
         public string assetbundlePath;
         public UnityEngine.Object obj;          // the real unity object

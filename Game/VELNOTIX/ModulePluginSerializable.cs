@@ -70,7 +70,7 @@ namespace VELNOTIX
             }
             // The array is wrapped under the key "m_lstPluginInfo", which Deserialize reads back.
             obj["m_lstPluginInfo"] = array;
-            string sData = obj.ToString(aIndent).Replace("\r\n", "\n"); ;
+            string sData = obj.ToString(aIndent).Replace("\r\n", "\n");
             return System.Text.Encoding.UTF8.GetBytes(sData);
         }
 
