@@ -13,12 +13,12 @@ public class LanguageText : MonoBehaviour
 			return;
 		}
 
-		var Text = this.gameObject.GetComponent<Text>();
-		if (Text != null)
+		var text = this.gameObject.GetComponent<Text>();
+		if (text != null)
 		{
 			if (VELNOTIX.VelnoTixSingleton<VELNOTIX.LanguageManager>.Ins != null)
 			{
-				Text.text = VELNOTIX.VelnoTixSingleton<VELNOTIX.LanguageManager>.Ins.GetString (Key);
+				text.text = VELNOTIX.VelnoTixSingleton<VELNOTIX.LanguageManager>.Ins.GetString (Key);
 			}
 		}
 	}

@@ -110,7 +110,7 @@ public class SpecialScreenAdapter
     {
         if (updatedDataArray == null)
         {
-            List<SpecialScreenAdapterData> originalList = new List<SpecialScreenAdapterData>();
+            List<SpecialScreenAdapterData> fileList = new List<SpecialScreenAdapterData>();
 
             try
             {
@@ -124,13 +124,13 @@ public class SpecialScreenAdapter
                         if (jsonNode != null)
                         {
                             SpecialScreenAdapterData tmpData = new SpecialScreenAdapterData();
-                            tmpData.deviceModule = (string)jsonNode["deviceModule"];
+                            tmpData.deviceModule = jsonNode["deviceModule"];
                             tmpData.screenSize = jsonNode["screenSize"].ReadVector2();
                             tmpData.delta = jsonNode["delta"].ReadVector4();
                             tmpData.fuzzy = jsonNode["fuzzy"].AsBool;
                             tmpData.keyboardDeltaX = jsonNode["keyboardDeltaX"].AsInt;
 
-                            originalList.Add(tmpData);
+                            fileList.Add(tmpData);
                         }
                     }
                 }
@@ -139,16 +139,16 @@ public class SpecialScreenAdapter
             {
                 // A failure part-way through drops the entries already read, so a half-parsed file
                 // never replaces the built-in list.
-                if (originalList.Count > 0)
+                if (fileList.Count > 0)
                 {
-                    originalList.Clear();
+                    fileList.Clear();
                 }
                 Debug.LogError("加载本地特殊屏幕适配文件失败:" + e);
             }
             finally
             {
                 // Runs on failure too, so a missing or broken file is not retried on later calls.
-                updatedDataArray = originalList.ToArray();
+                updatedDataArray = fileList.ToArray();
             }
         }
 

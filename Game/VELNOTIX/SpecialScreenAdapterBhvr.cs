@@ -26,10 +26,10 @@ namespace VELNOTIX
         {
             m_rectTrans = this.GetComponent<RectTransform>();
 
-            Canvas c = this.GetComponentInParent<Canvas>();
-            if (c)
+            Canvas canvas = this.GetComponentInParent<Canvas>();
+            if (canvas)
             {
-                m_rootCanvasRect = c.GetComponent<RectTransform>();
+                m_rootCanvasRect = canvas.GetComponent<RectTransform>();
             }
         }
 
